@@ -1,0 +1,31 @@
+using System;
+using System.Data.OleDb;
+using WebCode;
+
+public partial class admin_function_constitem : WebCode.adminBase
+{
+    protected common_formitem Formitem;
+
+    protected new System.Web.Profile.DefaultProfile Profile
+    {
+        get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; }
+    }
+
+    protected new ASP.global_asax ApplicationInstance
+    {
+        get { return ((ASP.global_asax)(this.Context.ApplicationInstance)); }
+    }
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Para("formdo") == "item")
+        {
+            Server.Execute("/admin/formdo.aspx",true);
+            Translate.Initialize();
+            StaticSearch.GetInstance().Clear();
+            Response.End();
+            return;
+        }
+
+    }
+}

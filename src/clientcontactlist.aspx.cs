@@ -1,0 +1,9 @@
+using System;
+using System.Web;
+
+public partial class admin_seo_clientcontactlist : WebCode.adminBase {
+	protected common_pageContent PageContent;
+	protected void Page_Load(object sender, EventArgs e) {
+
+	}
+}

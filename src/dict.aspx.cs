@@ -1,0 +1,27 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using WebCode;
+using SearchEngine.Segments;
+
+public partial class admin_spider_dict : WebCode.adminBase
+{
+    protected common_formitem Formitem;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Para("formdo") == "item")
+        {
+            function.WriteText("/data/sDict_other.inc", Para("text"));
+            Segment _segment = new Segment();
+            _segment.AddNewDict();
+            function.Alert("保存完成！");
+        }
+    }
+
+    protected string GetText()
+    {
+        string _sc = function.ReadText("/data/sDict_other.inc");
+        return _sc;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+public partial class admin_email_emaillist : WebCode.adminBase
+{
+    protected common_pageContent PageContent;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        
+    }
+}

@@ -1,0 +1,4 @@
+using System.Web;
+
+public partial class common_pageContent : WebCode.PageContent {
+}

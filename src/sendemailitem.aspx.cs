@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Threading;
+
+public partial class admin_email_sendemailitem : WebCode.adminBase
+{
+    protected common_formitem Formitem;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Para("formdo") == "item")
+        {
+            
+            string fileName = "";
+            if (Para("S_EML") == "")
+            {
+                WebCode.UploadFile uploadFile = new WebCode.UploadFile();
+                List<string> fileList = uploadFile.StartUploadFile();
+                if (fileList.Count > 0)
+                {
+                    fileName = fileList[0];
+                }
+                else
+                {
+                    WebCode.function.Alert("文件上载失败！");
+                    Response.End();
+                    return;
+                }
+
+            }
+
+            Dictionary<string, string> _fv = new Dictionary<string, string>();
+            _fv = ds.FormToData();
+
+            if (!string.IsNullOrEmpty(fileName))
+            {
+                _fv["s_eml"] = fileName;
+                _fv["s_date"] = Now();
+            }
+
+            if (ds.SaveData(_fv))
+            {
+                if (!string.IsNullOrEmpty(fileName))
+                {
+                    Thread thread = new Thread(SendMail);
+                    thread.Name = fileName;
+                    thread.Start();
+                }
+                ScriptReturnPage();
+            }
+            Response.End();
+        }
+        
+    }
+
+
+    private void SendMail()
+    {
+        List<string> emailList = ds.GetDataList("select E_Name from  Sys_Email where E_Status=1 ", "@E_Name@");
+        WebCode.Email.GetInstance().SendEML(emailList, Server.MapPath("/upload/file/" + Thread.CurrentThread.Name));
+    
+    }
+}

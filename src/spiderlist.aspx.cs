@@ -1,0 +1,34 @@
+using System;
+using System.Web;
+
+public partial class admin_seo_spiderlist : WebCode.adminBase {
+	protected common_pageContent PageContent;
+	protected void Page_Load(object sender, EventArgs e) {
+
+	}
+	protected string GetWhere() {
+		int i_t = WebCode.function.GetNumber(Para("rang"));
+		switch(i_t) {
+			case 0:
+				return " D_Time<'"+Now()+"' and D_Time>'"+System.DateTime.Now.ToString("yyyy-MM-dd")+"'";
+			case 1:
+				return " D_Time<'"+System.DateTime.Now.ToString("yyyy-MM-dd")+"' and D_Time>'"+System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd")+"'";
+			case 2:
+				return " D_Time>'"+System.DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd")+"'";
+			case 3:
+				return " D_Time>'"+System.DateTime.Now.ToString("yyyy-MM-01")+"'";
+			case 4:
+				return " D_Time<'"+System.DateTime.Now.ToString("yyyy-MM-01")+"' and D_Time>'"+System.DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01")+"' ";
+			case 5:
+				DateTime sd = Convert.ToDateTime(WebCode.function.GetDate(Para("date")));
+				return " D_Time<'"+sd.AddDays(1).ToString("yyyy-MM-dd")+"' and D_Time>'"+sd.ToString("yyyy-MM-dd")+"' ";
+			case 6:
+				DateTime sf = Convert.ToDateTime(WebCode.function.GetDate(Para("from")));
+				DateTime st = Convert.ToDateTime(WebCode.function.GetDate(Para("to")));
+				return " D_Time<'"+st.AddDays(1).ToString("yyyy-MM-dd")+"' and D_Time>'"+sf.ToString("yyyy-MM-dd")+"' ";
+			case 10:
+				return " 1=1 ";
+		}
+		return "";
+	}
+}
