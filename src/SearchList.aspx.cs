@@ -52,14 +52,14 @@ public partial class admin_getcontent_search : adminBase
         sm.SetTemplate("<div class=\"f\"><span class=\"r\" ><input type='checkbox' id=\"box_@id@\" onclick=\"checkRowToggle('@id@')\" /><a href=\"@href@\" id=\"ahr@id@\" target=\"_blank\">@title@</a></span><br />@content@<br /><nobr><span class=\"d\">@date@ - @class@ </span></nobr></div>");
         if (i_type != 5)
         {
-            sm.AddOtherQuery(new TermQuery(new Term("c_type", i_type.ToString())), BooleanClause.Occur.MUST);
+            sm.AddOtherQuery(new TermQuery(new Term("c_type", i_type.ToString())), Occur.MUST);
         }
         string[] sa = s_id.Split(',');
         if (sa.Length > 0)
         {
             for (int k = 0; k < sa.Length; k++)
             {
-                sm.AddOtherQuery(new TermQuery(new Term("id", "2_" + sa[k])), BooleanClause.Occur.MUST_NOT);
+                sm.AddOtherQuery(new TermQuery(new Term("id", "2_" + sa[k])), Occur.MUST_NOT);
             }
         }
         string s_result = sm.RunSearch(i_page, i_size, i_type.ToString());

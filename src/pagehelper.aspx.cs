@@ -64,7 +64,7 @@ public partial class admin_ordinary_pagehelper : adminBase
         for (var i = mlist2.Count - 1; i >= 0; i--)
         {
             Match mclass = mlist2[i];
-            table = new Table(s_tablename);
+            table = new WebCode.Table(s_tablename);
             if (s_tablename == "user_content")
             {
 

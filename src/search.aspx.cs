@@ -112,7 +112,7 @@ public partial class search : searchPT {
 		}
 		string[] o_temp = s_ord.ToLower().Split(' ');
 		StringBuilder sb = new StringBuilder();
-		sm.ResultSort = new Lucene.Net.Search.Sort(o_temp[0], (o_temp[1].IndexOf("desc") > -1));
+		sm.ResultSort = new Lucene.Net.Search.Sort(new Lucene.Net.Search.SortField(o_temp[0], Lucene.Net.Search.SortFieldType.STRING, (o_temp[1].IndexOf("desc") > -1)));
 		String result = sm.RunSearch(i_page, i_size, i_type.ToString());
 		result = s_temp.Replace("@content@", result);
 		sb.Append(result);

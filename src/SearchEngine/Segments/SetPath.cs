@@ -1,0 +1,7 @@
+namespace SearchEngine.Segments
+{
+    public class SetPath
+    {
+        public static string Path;
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+
+namespace Web.Tests
+{
+    // A browser-like client of the running site (SITE_URL), with its own cookies (session).
+    public class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://localhost:8080";
+        public static readonly string Dir = Environment.GetEnvironmentVariable("SITE_DIR") ?? "../../../../../site";
+        public const string AdminName = "admin";
+        public const string AdminPassword = "admin123";
+        public readonly HttpClient Http;
+
+        public Site()
+        {
+            Http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
+        }
+
+        public async Task<HttpResponseMessage> Get(string path) => await Http.GetAsync(path);
+
+        public async Task<string> Text(string path) => await (await Http.GetAsync(path)).Content.ReadAsStringAsync();
+
+        public async Task<string> Post(string path, params (string, string)[] fields)
+        {
+            var form = new FormUrlEncodedContent(Array.ConvertAll(fields, f => new KeyValuePair<string, string>(f.Item1, f.Item2)));
+            return await (await Http.PostAsync(path, form)).Content.ReadAsStringAsync();
+        }
+
+        public static string Unique(string s) => s + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        // Installs the site once (through /admin/initial.aspx), then logs this client in.
+        public static async Task<Site> Admin()
+        {
+            var site = new Site();
+            if ((await site.Get("/admin/default.aspx")).StatusCode == HttpStatusCode.Redirect)
+            {
+                var code = Regex.Match(await site.Text("/admin/initial.aspx"), "name=\"code\" size=\"40\" value=\"(\\w+)\"").Groups[1].Value;
+                await site.Post("/admin/initial.aspx?do=change", ("code", code), ("user", AdminName), ("password", AdminPassword));
+            }
+            var login = await site.Post("/admin/default.aspx?do=login", ("user", AdminName), ("password", AdminPassword));
+            Assert.Contains("/admin/platform.aspx", login);
+            return site;
+        }
+    }
+}
