@@ -17,7 +17,7 @@ PORT=${1:-8080}
 FCGI=$((PORT + 1000))
 setting() { sed -n "s/.*key=\"$1\" value=\"\([^\"]*\)\".*/\1/p" "$SITE/web.config"; }
 stop
-mkdir -p "$RUN/nginx" "$SITE/upload/mail"
+mkdir -p "$RUN/nginx" "$RUN/mail"
 dotnet build Web.csproj -nologo -v q
 if [ "$SITE" != "$ROOT/site" ]; then
     tar -C site --exclude=./data/site.db --exclude=./data/search --exclude=./data/log --exclude=./html --exclude=./upload -cf - . | tar -C "$SITE" -xf -
@@ -27,7 +27,7 @@ fi
 if [ ! -f "$SITE/data/site.db" ]; then
     python3 -c "import sqlite3,sys; sqlite3.connect(sys.argv[1]).executescript(open(sys.argv[2],encoding='utf-8').read())" "$SITE/data/site.db" site/data/schema.sql
 fi
-python3 stubs/mailserver.py --smtp "$(setting SmtpPort)" --pop3 "$(setting Pop3Port)" --dir "$SITE/upload/mail" \
+python3 stubs/mailserver.py --smtp "$(setting SmtpPort)" --pop3 "$(setting Pop3Port)" --dir "$RUN/mail" \
     --user "$(setting MailUser)" --password "$(setting MailPassword)" > "$RUN/mail.log" 2>&1 &
 echo $! > "$RUN/mail.pid"
 python3 stubs/translate.py "$(setting TranslateUrl | sed 's/.*:\([0-9]*\)\/.*/\1/')" > "$RUN/translate.log" 2>&1 &
@@ -62,7 +62,7 @@ CONF
 nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
 echo $! > "$RUN/nginx.pid"
 for i in $(seq 1 120); do
-    if curl -s -o /dev/null "http://localhost:$PORT/admin/initial.aspx"; then
+    if [ "$(curl -s -o /dev/null -w "%{http_code}" "http://localhost:$PORT/admin/initial.aspx")" = 200 ]; then
         echo "Site at http://localhost:$PORT/"
         exit 0
     fi

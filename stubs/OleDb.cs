@@ -45,8 +45,8 @@ namespace System.Data.OleDb
 
         public int ExecuteNonQuery() { return Build().ExecuteNonQuery(); }
         public object ExecuteScalar() { return Build().ExecuteScalar(); }
-        public OleDbDataReader ExecuteReader() { return new OleDbDataReader(Build().ExecuteReader()); }
-        public OleDbDataReader ExecuteReader(CommandBehavior behavior) { return new OleDbDataReader(Build().ExecuteReader(behavior)); }
+        public OleDbDataReader ExecuteReader() { return new OleDbDataReader(Build().ExecuteReader(), null); }
+        public OleDbDataReader ExecuteReader(CommandBehavior behavior) { return new OleDbDataReader(Build().ExecuteReader(), (behavior & CommandBehavior.CloseConnection) != 0 ? Connection.Inner : null); }
         public void Dispose() { if (inner != null) inner.Dispose(); }
 
         SqliteCommand Build()
@@ -84,33 +84,51 @@ namespace System.Data.OleDb
         }
     }
 
+    // Reads every row at once and finishes the SQLite statement, so no read lock outlives the query
+    // (Access lets a page write while one of its readers is still open).
     public class OleDbDataReader : IDisposable
     {
-        readonly SqliteDataReader r;
-        internal OleDbDataReader(SqliteDataReader reader) { r = reader; }
-        public bool Read() { return r.Read(); }
-        public void Close() { r.Close(); }
-        public void Dispose() { r.Dispose(); }
-        public bool IsClosed { get { return r.IsClosed; } }
-        public bool HasRows { get { return r.HasRows; } }
-        public int FieldCount { get { return r.FieldCount; } }
-        public string GetName(int i) { return r.GetName(i); }
-        public object GetValue(int i) { return r.GetValue(i); }
-        public bool IsDBNull(int i) { return r.IsDBNull(i); }
-        public string GetString(int i) { return Convert.ToString(r.GetValue(i), CultureInfo.InvariantCulture); }
-        public object this[int i] { get { return r.GetValue(i); } }
-        public object this[string name] { get { return r.GetValue(GetOrdinal(name)); } }
+        readonly string[] names;
+        readonly List<object[]> rows = new List<object[]>();
+        readonly SqliteConnection conn;
+        int n = -1;
+        bool closed;
+        internal OleDbDataReader(SqliteDataReader r, SqliteConnection closeWith)
+        {
+            names = new string[r.FieldCount];
+            for (int i = 0; i < names.Length; i++) names[i] = r.GetName(i);
+            while (r.Read())
+            {
+                object[] row = new object[names.Length];
+                r.GetValues(row);
+                rows.Add(row);
+            }
+            r.Close();
+            conn = closeWith;
+        }
+        public bool Read() { return ++n < rows.Count; }
+        public void Close() { closed = true; if (conn != null) conn.Close(); }
+        public void Dispose() { Close(); }
+        public bool IsClosed { get { return closed; } }
+        public bool HasRows { get { return rows.Count > 0; } }
+        public int FieldCount { get { return names.Length; } }
+        public string GetName(int i) { return names[i]; }
+        public object GetValue(int i) { return rows[n][i]; }
+        public bool IsDBNull(int i) { return rows[n][i] is DBNull; }
+        public string GetString(int i) { return Convert.ToString(GetValue(i), CultureInfo.InvariantCulture); }
+        public object this[int i] { get { return GetValue(i); } }
+        public object this[string name] { get { return GetValue(GetOrdinal(name)); } }
 
         public int GetInt32(int i)
         {
-            object v = r.GetValue(i);
+            object v = GetValue(i);
             return v is DBNull ? 0 : Convert.ToInt32(Convert.ToDouble(v, CultureInfo.InvariantCulture));
         }
 
         public int GetOrdinal(string name)
         {
-            for (int i = 0; i < r.FieldCount; i++)
-                if (string.Equals(r.GetName(i), name, StringComparison.OrdinalIgnoreCase)) return i;
+            for (int i = 0; i < names.Length; i++)
+                if (string.Equals(names[i], name, StringComparison.OrdinalIgnoreCase)) return i;
             throw new IndexOutOfRangeException(name);
         }
     }

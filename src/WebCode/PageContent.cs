@@ -13,14 +13,15 @@ namespace WebCode
     {
         public delegate string _RowContent(DataRow o_row, string s_in);
         public event _RowContent RowContent;
-        public string Table = "";
-        public string Fields = "*";
-        public string Where = "";
-        public string Order = "";
-        public string Head = "";
-        public string Row = "";
-        public int PageSize = 20;
-        public bool Delete = true;
+        public string Table { get; set; }
+        public string Fields { get; set; } = "*";
+        public string Where { get; set; }
+        public string Order { get; set; }
+        public string Head { get; set; }
+        public string Row { get; set; }
+        public int PageSize { get; set; } = 20;
+        public bool Delete { get; set; } = true;
+        public string Action { get; set; } = "/admin/formdo.aspx?formdo=list";
 
         protected override void Render(HtmlTextWriter writer)
         {
@@ -34,7 +35,7 @@ namespace WebCode
             new OleDbDataAdapter("select " + Fields + " from " + Table + s_where + " order by " + (string.IsNullOrEmpty(Order) ? t.IdField.Name + " desc" : Order), conn).Fill(set, (i_page - 1) * PageSize, PageSize, "LIST");
             conn.Close();
             StringBuilder sb = new StringBuilder();
-            sb.Append("<form method=\"post\" target=\"hidform\" action=\"" + HttpUtility.HtmlAttributeEncode(Request.Path + "?formdo=list") + "\">");
+            sb.Append("<form method=\"post\" target=\"hidform\" action=\"" + HttpUtility.HtmlAttributeEncode(Action) + "\">");
             sb.Append("<input type=\"hidden\" name=\"OperateTable\" value=\"" + Table + "\" /><table class=\"list\"><tr><th><input type=\"checkbox\" onclick=\"SelectAll(this)\" /></th>" + Head + "</tr>");
             foreach (DataRow o_row in set.Tables["LIST"].Rows)
             {
@@ -64,7 +65,7 @@ namespace WebCode
     /// 后台通用表单：OperateTable、OperateTable_ID 和当前记录的值
     public class FormItem : UserControl
     {
-        public string Table = "";
+        public string Table { get; set; }
         private Table row;
 
         public string this[string s_name]

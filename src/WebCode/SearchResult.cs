@@ -1,0 +1,8 @@
+namespace WebCode
+{
+    public class SearchResult
+    {
+        public int Count;
+        public string Result;
+    }
+}
