@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Web;
 using MailKit.Net.Pop3;
 using MailKit.Net.Smtp;
 using MimeKit;
@@ -89,7 +90,7 @@ namespace WebCode
             table["B_To"] = message.To.ToString();
             table["B_Subject"] = message.Subject;
             table["B_Date"] = (message.Date == DateTimeOffset.MinValue ? DateTime.Now : message.Date.LocalDateTime).ToString("yyyy-MM-dd HH:mm:ss");
-            table["B_Body"] = message.HtmlBody ?? message.TextBody;
+            table["B_Body"] = message.HtmlBody ?? HttpUtility.HtmlEncode(message.TextBody ?? "").Replace("\n", "<br />");
             table["B_File"] = string.Join(",", files.ToArray());
             table["B_MessageID"] = s_id;
             table["B_Read"] = "0";
