@@ -10,7 +10,8 @@ public partial class admin_ordinary_askitem : adminBase
     {
         if (Para("formdo") == "item")
         {
-
+            Server.Execute("/admin/formdo.aspx", true);
+            Response.End();
         }
     }
 }

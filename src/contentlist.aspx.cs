@@ -81,7 +81,7 @@ public partial class admin_class_contentlist : WebCode.adminBase
                         stable["C_Url"] = curl;
                         stable["C_URLMd5"] = function.GetUrlMd5(stable["C_Url"]);
                         stable.Update();
-                        cache.GetPageLocal(cache.Get404Path("user_content", stable["C_URLMd5"]), "http://" + Request.Url.Host + "/content.aspx?id=" + stable["C_ID"] + "&timer=" + Now());
+                        cache.GetPageLocal(cache.Get404Path("user_content", stable["C_URLMd5"]), "http://" + Request.Url.Host + ":" + Request.Url.Port + "/content.aspx?id=" + stable["C_ID"] + "&timer=" + Now());
                     }
                     ODDR.Close();
                     ScriptLocationReload();

@@ -50,6 +50,11 @@ namespace WebCode
 
         public Table(string s_name, string s_id) : this(s_name)
         {
+            Load(s_id);
+        }
+
+        private void Load(string s_id)
+        {
             OleDbDataReader dr = DataSet.GetInstance().GetDataReader("select * from " + Name + " where " + IdField.Name + "=?", function.GetNumber(s_id));
             if (dr.Read())
             {
@@ -142,9 +147,12 @@ namespace WebCode
             }
         }
 
+        /// 最大编号，并载入该行
         public string MaxId()
         {
-            return DataSet.GetInstance().GetDataString("select max(" + IdField.Name + ") as id from " + Name, "@id@");
+            string s_id = DataSet.GetInstance().GetDataString("select max(" + IdField.Name + ") as id from " + Name, "@id@");
+            Load(s_id);
+            return s_id;
         }
     }
 }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="admin_dynamic" %><%=i_sel == 1 ? TranslateByGoogle(WebCode.function.GetConfigValue("TranslateUrl")) : i_sel == 2 ? TransTitle() : i_sel == 3 ? SetSmallImage() : i_sel == 4 ? isHaveInputTemp() : i_sel == 5 ? GetContentTemplet() : i_sel == 6 ? GetPageTemplet() : i_sel == 7 ? GetMaxID("select max(c_id) as cnt from user_content").ToString() : "" %>
