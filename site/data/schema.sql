@@ -85,7 +85,7 @@ insert or ignore into Sys_Popedom (P_Code,P_Type,P_Name,P_Url,P_Order,P_MOrder) 
  (15,'系统管理','301转向','/admin/manage/301redirect.aspx',4,20),
  (16,'系统管理','URL重写','/admin/manage/urlrewritelist.aspx',5,20),
  (17,'系统管理','管理员','/admin/manage/adminlist.aspx',6,20),
- (18,'系统管理','操作日志','/admin/manage/adminloglist.aspx',7,20),
+ (18,'系统管理','操作日志','/admin/manage/adminloglist.aspx?type=-1',7,20),
  (19,'系统管理','日志搜索','/admin/manage/adminlogsearch.aspx',8,20),
  (20,'扩展功能','常量','/admin/function/constlist.aspx',1,30),
  (21,'扩展功能','C#函数','/admin/function/csharplist.aspx',2,30),
@@ -130,3 +130,7 @@ Sitemap: http://@domain@/sitemap.xml'),
  (3,'SearchTo','p@para1@|<a>@para1@@para3@</a>'),
  (4,'NoClickClass','0,未分类|1,广告');
 insert or ignore into Sys_VisitedStop (S_ID,S_Pattern,S_Class) values (1,'googleads\.g\.doubleclick\.net','1');
+insert or ignore into Sys_CSharp (C_ID,C_Name,C_Content,C_Memo) values
+ (1,'ShowVisitedStop','public static string ShowVisitedStop(string s){int i;int.TryParse(s,out i);return i==0?"正常":"已屏蔽：";}','访问状态'),
+ (2,'GetSelectValue','public static string GetSelectValue(string value,string options){foreach(string o in options.Split(''|'')){string[] a=o.Split('','');if(a.Length>1&&a[0].Trim()==value.Trim())return a[1];}return "";}','选项值的名称');
+insert or ignore into Sys_Tip (T_ID,T_Code,T_Content) values (1,'1-1','访问路径，如 /news/，留空时自动生成。');

@@ -75,6 +75,11 @@ namespace WebCode
             if (s_path == "/" && rewriter.dic_domain.TryGetValue(context.Request.Url.Host, out s_to))
             {
                 s_path = s_to;
+                if (Path.HasExtension(s_to))
+                {
+                    context.RewritePath(s_to);
+                    return;
+                }
             }
             string s_url = s_path + context.Request.Url.Query;
             foreach (string[] rule in rewriter.lst_rule)
