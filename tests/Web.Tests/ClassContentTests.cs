@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+
+namespace Web.Tests
+{
+    public class ClassContentTests
+    {
+        const string C = "/admin/class/";
+        Site site;
+
+        Task<string> Get(string path) => site.Text(C + path);
+
+        Task<string> Post(string path, params (string, string)[] fields) => site.Post(C + path, fields);
+
+        static bool Html(string table, string url, string part = "") =>
+            File.Exists(Path.Combine(Site.Dir, "html", table, Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(url))).ToLower() + part + ".html"));
+
+        static string Id(string html, string page, string title) => Regex.Match(html, page + @"\.aspx\?id=(\d+)"">" + Regex.Escape(title) + "<").Groups[1].Value;
+
+        static (string, string)[] Merge((string, string)[] a, (string, string)[] b) => a.Where(x => !b.Any(y => y.Item1 == x.Item1)).Concat(b).ToArray();
+
+        Task<string> SaveClass(params (string, string)[] more) => Post("classitem.aspx?formdo=item", Merge([("OperateTable", "User_Class")], more));
+
+        async Task<string> NewClass(string pid, string name, params (string, string)[] more)
+        {
+            Assert.Contains("ReturnPage", await SaveClass(Merge([("C_ParentID", pid), ("C_Name", name), ("C_Url", "/" + name + "/@c_id@/")], more)));
+            return Id(await Get("allclass.aspx"), "classitem", name);
+        }
+
+        async Task<string> SaveContent(string cid, string title, params (string, string)[] more) =>
+            await Post("contentitem.aspx?formdo=item", Merge([("OperateTable", "User_Content"), ("C_CID", cid), ("C_Title", title), ("C_Url", "/" + title + ".html"), ("C_Status", "1"), ("Repeat", "0"), ("C_Content", title)], more));
+
+        async Task<string> NewContent(string cid, string title, params (string, string)[] more)
+        {
+            Assert.Contains("ReturnPage", await SaveContent(cid, title, more));
+            return Id(await Get("contentlist.aspx?cid=" + cid), "contentitem", title);
+        }
+
+        [Fact]
+        public async Task ClassItemSavesWithStaticPageAndEdits()
+        {
+            site = await Site.Admin();
+            var name = Site.Unique("cls");
+            var id = await NewClass("0", name, ("C_Tags", name), ("C_Order", "0"), ("C_Link", name));
+            var url = "/" + name + "/" + id + "/";
+            var item = await Get("classitem.aspx?id=" + id);
+            Assert.Contains("value=\"" + url + "\"", item);
+            Assert.Matches("name=\"C_Order\" size=\"4\" value=\"[1-9]", item);
+            Assert.Matches(name + ":\\d+\\.\\d\\d%", item);
+            Assert.True(Html("user_class", url));
+            Assert.Contains("路径“" + url + "”有重复！", await SaveClass(("C_Url", url)));
+            Assert.Contains("是否替换", await SaveClass(("C_Url", url + "x/"), ("C_Link", name)));
+            Assert.Contains("ReturnPage", await SaveClass(("OperateTable_ID", id), ("C_Name", name + "b"), ("C_Url", url + "b/"), ("CUrl", url)));
+            Assert.False(Html("user_class", url));
+            Assert.Contains(name + "b", await Get("class_top.aspx?pid=" + id));
+        }
+
+        [Fact]
+        public async Task ClassListMovesCopiesBatchesDeletes()
+        {
+            site = await Site.Admin();
+            var top = await NewClass("0", Site.Unique("top"));
+            var name = Site.Unique("sub");
+            var sub = await NewClass("0", name, ("C_Compare", "<textarea>a< /textarea>"));
+            Assert.Contains("RefreshClass('" + top + "')", await Post("classlist.aspx?formdo=move&para=" + top, ("itemid", sub)));
+            Assert.Contains("classitem.aspx?id=" + sub + "\"", await Get("classlist.aspx?pid=" + top));
+            Assert.Contains("default.aspx?pid=" + top, Regex.Match(await Get("allclass.aspx"), "id=" + sub + "\">.*?</tr>").Value);
+            Assert.Contains("pid=" + sub + "\"", await Get("classtree.aspx"));
+            Assert.Equal("<textarea>a</textarea>", (await Get("getcompare.aspx?cid=" + sub)).Trim());
+            await Post("classlist.aspx?formdo=copy&para=" + sub, ("itemid", sub));
+            var copy = Regex.Match(await Get("classlist.aspx?pid=" + sub), @"classitem\.aspx\?id=(\d+)").Groups[1].Value;
+            Assert.Contains("<option value=\"3\">", await Post("batchdo.aspx?type=2", ("OperateTable", "User_Class"), ("itemid", copy)));
+            await Post("classlist.aspx?formdo=batch", ("itemid", copy), ("para", "C_Template=3"));
+            Assert.Contains("C_Template.value = '3'", await Get("classitem.aspx?id=" + copy));
+            await Post("classlist.aspx?formdo=list", ("itemid", copy));
+            Assert.DoesNotContain("classitem.aspx?id=" + copy + "\"", await Get("classlist.aspx?pid=" + sub));
+        }
+
+        [Fact]
+        public async Task GetInputFillsParaAndTips()
+        {
+            site = await Site.Admin();
+            var code = Random.Shared.Next(100000, 999999) + "-" + Random.Shared.Next(100000, 999999);
+            await site.Post("/admin/formdo.aspx?formdo=item", ("OperateTable", "Sys_Tip"), ("T_Code", code), ("T_Content", "tip" + code));
+            var file = Site.Unique("input") + ".html";
+            Directory.CreateDirectory(Path.Combine(Site.Dir, "upload"));
+            File.WriteAllText(Path.Combine(Site.Dir, "upload", file), "<input value=\"Para(\"x\")\"><%=GetTip(\"" + code + "\")%>");
+            Assert.Equal("<input value=\"hello\">tip" + code, (await Get("getinput.aspx?x=hello&fn=/upload/" + file)).Trim());
+        }
+
+        [Fact]
+        public async Task ContentItemChecksAndWritesPages()
+        {
+            site = await Site.Admin();
+            var cls = await NewClass("0", Site.Unique("cc"));
+            var a = Site.Unique("ca");
+            var aid = await NewContent(cls, a, ("C_Content", a + " one#page#two"));
+            Assert.True(Html("user_content", "/" + a + ".html") && Html("user_content", "/" + a + ".html", "_2"));
+            Assert.Contains("名称“" + a + "”有重复！", await SaveContent(cls, a, ("C_Url", "/" + a + "x.html")));
+            Assert.Contains("路径“/" + a + ".html”有重复！", await SaveContent(cls, a + "x", ("C_Url", "/" + a + ".html")));
+            var b = Site.Unique("cb");
+            Assert.Contains("top.CheckRepeat()", await SaveContent(cls, b, ("C_Content", a + " one#page#two")));
+            var bid = await NewContent(cls, b, ("C_Content", a + " one#page#two"), ("Repeat", "1"), ("C_Correlate", aid), ("CRelation", aid + ","));
+            Assert.Contains("name=\"C_Correlate\" value=\"" + bid + "\"", await Get("contentitem.aspx?id=" + aid));
+            Assert.Contains("contentitem.aspx?id=" + aid + "\"", await Get("repeat.aspx"));
+
+            var other = await NewClass("0", Site.Unique("cs"));
+            await Post("contentlist.aspx?formdo=copy&sync=1&para=" + other, ("itemid", bid));
+            var copy = Id(await Get("contentlist.aspx?cid=" + other), "contentitem", b + "　");
+            await SaveContent(cls, b, ("OperateTable_ID", bid), ("C_Content", "new " + b));
+            Assert.Contains("new " + b, await Get("contentitem.aspx?id=" + copy));
+        }
+
+        [Fact]
+        public async Task ContentListAndSearchListOperate()
+        {
+            site = await Site.Admin();
+            var cls = await NewClass("0", Site.Unique("lc"));
+            var to = await NewClass("0", Site.Unique("lt"));
+            var t = Site.Unique("lx");
+            var id = await NewContent(cls, t, ("C_Update", "2000-01-01"));
+            await Post("contentlist.aspx?formdo=update", ("itemid", id));
+            await Post("contentlist.aspx?formdo=batch", ("itemid", id), ("para", "C_Template=2"));
+            var item = await Get("contentitem.aspx?id=" + id);
+            Assert.DoesNotContain("2000-01-01", item);
+            Assert.Contains("C_Template.value = '2'", item);
+            await Post("contentlist.aspx?formdo=move&para=" + to, ("itemid", id));
+            Assert.Equal(id, Id(await Get("contentlist.aspx?cid=" + to), "contentitem", t));
+            await Post("contentlist.aspx?formdo=copy&para=" + cls, ("itemid", id));
+            Assert.Contains(t + "　", await Get("search.aspx?wd=" + t));
+            await Post("search.aspx?formdo=list", ("itemid", id));
+            Assert.DoesNotContain("id=" + id + "\"", await Get("search.aspx?wd=" + t));
+            Assert.False(Html("user_content", "/" + t + ".html"));
+        }
+
+        [Fact]
+        public async Task PickersListClassesAndSearchWithExclusion()
+        {
+            site = await Site.Admin();
+            var cls = await NewClass("0", Site.Unique("pc"));
+            var sub = Site.Unique("ps");
+            await NewClass(cls, sub);
+            var w = Site.Unique("pk");
+            var a = await NewContent(cls, w + " a");
+            var b = await NewContent(cls, w + " b", ("C_Type", "1"));
+            var list = await site.Text("/admin/getcontent/class.aspx?pid=" + cls + "&nid=" + a);
+            Assert.Contains(sub, list);
+            Assert.Contains("checkRowToggle('" + b + "')", list);
+            Assert.DoesNotContain("box_" + a + "\"", list);
+            Assert.Contains("forms[0][\"C_Product\"]", await site.Text("/admin/getcontent/default.aspx?f=C_Product&nid=1"));
+            await site.Text("/admin/ordinary/buildhtml.aspx?do=build&chkindex=2");
+            var found = "";
+            for (var i = 0; i < 30 && !found.Contains("box_" + b); i++, await Task.Delay(500)) found = await site.Text("/admin/getcontent/search.aspx?wd=" + w + "&nid=" + a);
+            Assert.Contains("box_" + b, found);
+            Assert.DoesNotContain("box_" + a + "\"", found);
+            var typed = await site.Text("/admin/getcontent/search.aspx?wd=" + w + "&tp=0");
+            Assert.Contains("box_" + a + "\"", typed);
+            Assert.DoesNotContain("box_" + b + "\"", typed);
+        }
+    }
+}
