@@ -20,7 +20,7 @@ stop
 mkdir -p "$RUN/nginx" "$RUN/mail"
 dotnet build Web.csproj -nologo -v q
 if [ "$SITE" != "$ROOT/site" ]; then
-    tar -C site --exclude=./data/site.db --exclude=./data/search --exclude=./data/log --exclude=./html --exclude=./upload -cf - . | tar -C "$SITE" -xf -
+    tar -C site --exclude=./data/site.db --exclude=./data/search --exclude=./data/log --exclude=./html --exclude=./upload --exclude="./template/html/*.aspx" -cf - . | tar -C "$SITE" -xf -
     sed -i -e "s/\"SmtpPort\" value=\"[0-9]*/\"SmtpPort\" value=\"$((PORT + 2))/" -e "s/\"Pop3Port\" value=\"[0-9]*/\"Pop3Port\" value=\"$((PORT + 3))/" \
         -e "s/127.0.0.1:[0-9]*\/translate/127.0.0.1:$((PORT + 4))\/translate/" "$SITE/web.config"
 fi
@@ -62,7 +62,7 @@ CONF
 nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
 echo $! > "$RUN/nginx.pid"
 for i in $(seq 1 120); do
-    if [ "$(curl -s -o /dev/null -w "%{http_code}" "http://localhost:$PORT/admin/initial.aspx")" = 200 ]; then
+    if curl -s -o /dev/null -w "%{http_code}" "http://localhost:$PORT/admin/initial.aspx" | grep -q "200\|302"; then
         echo "Site at http://localhost:$PORT/"
         exit 0
     fi

@@ -16,9 +16,9 @@ namespace WebCode
         protected Language lang = new Language();
         protected int i_count;
 
-        protected override void OnLoad(EventArgs e)
+        protected override void OnPreLoad(EventArgs e)
         {
-            base.OnLoad(e);
+            base.OnPreLoad(e);
             if (Context.Handler != this || Request.Path.StartsWith("/operate.aspx", StringComparison.OrdinalIgnoreCase))
             {
                 return;
@@ -118,9 +118,18 @@ namespace WebCode
             }
             string s_where = " from User_Content where C_Status in (1,2) and C_CID in (" + Regex.Replace(GetChildIdList(s_cid), @"[^\d,]", "") + ")";
             i_count = function.GetNumber(ds.GetDataString("select count(*) as cnt" + s_where, "@cnt@"));
+            i_page = Math.Max(1, Math.Min(i_page, function.Ceil((double)i_count / i_size)));
             OleDbConnection conn = ds.GetConnetion();
             System.Data.DataSet set = new System.Data.DataSet();
-            new OleDbDataAdapter("select *" + s_where + " order by " + Regex.Replace(s_order, @"[^\w ,]", ""), conn).Fill(set, (i_page - 1) * i_size, i_size, "LIST");
+            set.Tables.Add("LIST");
+            try
+            {
+                new OleDbDataAdapter("select *" + s_where + " order by " + Regex.Replace(s_order, @"[^\w ,]", ""), conn).Fill(set, (i_page - 1) * i_size, i_size, "LIST");
+            }
+            catch (Exception ex)
+            {
+                TempLog.GetLogger("contentPT").WriteLog(s_order + " | error=" + ex.Message);
+            }
             conn.Close();
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             foreach (DataRow row in set.Tables["LIST"].Rows)
@@ -132,7 +141,7 @@ namespace WebCode
                 }
                 sb.Append(s_row);
             }
-            return sb.ToString() + "<div class=\"page\">" + function.GetNumberPage(GetPageUrl(Request.Path), i_page, function.Ceil((double)i_count / i_size)) + "</div>";
+            return sb.ToString() + "<div class=\"page\">" + function.GetNumberPage(GetPageUrl(table == null ? Request.RawUrl.Split('?')[0] : table["C_Url"]), i_page, function.Ceil((double)i_count / i_size)) + "</div>";
         }
 
         /// 内容按 #page# 分页，显示第 page 页

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="content" %><%=ShowTemplate(1) %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="common_operate" %><% if (i_sel == 404) { %><!DOCTYPE html><html><head><meta charset="utf-8" /><title>页面不存在</title><%=WebCode.function.ReadText("/template/inc/css.inc") %></head><body><%=ShowMenu() %><h1>页面不存在</h1><p>您访问的页面不存在或已被删除，<a href="/">返回首页</a>。</p></body></html><% } %>
