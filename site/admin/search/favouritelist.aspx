@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="admin_search_favouritelist" %><!--#include virtual="h.inc"-->
+<h3>用户收藏</h3><p><a href="?">全部</a> <%=ds.GetDataString("select F_Class,ifnull(C_Name,F_Class) as n,count(*) as c from sys_Favourite left join User_Class on C_ID=F_Class group by F_Class","<a href=\"?class=@F_Class@\">@n@(@c@)</a> ")%></p><% PageContent.Where=GetWhere(); %>
+<uc:PageContent ID="PageContent" runat="server" Table="sys_Favourite" Head="<th>名称</th><th>类型</th><th>分类</th><th>时间</th>" Row='<td><a href="@F_Href@" target="_blank">@F_Name@</a></td><td>@F_Type@</td><td>@F_Class@</td><td>@F_Time@</td>' />

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="admin_search_sekeys" %><!--#include virtual="h.inc"-->
+<h3>来访关键词 <a href="sekeyslist.aspx">来访记录</a></h3><table class="list"><tr><th>关键词</th><th>来访</th><th>搜索引擎</th><th>最近</th></tr><%=ds.GetDataString("select replace(V_Key,'<','&lt;') as k,count(*) as n,group_concat(distinct V_Engine) as e,max(V_Date) as d from Sys_VisitedReport where V_Key<>'' group by V_Key order by n desc,d desc limit 100","<tr><td>@k@</td><td>@n@</td><td>@e@</td><td>@d@</td></tr>")%></table>

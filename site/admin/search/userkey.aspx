@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="admin_search_userkey" %><!--#include virtual="h.inc"-->
+<h3>用户搜索词排行 <a href="userkeyslist.aspx">明细</a></h3><table class="list"><tr><th>关键词</th><th>次数</th><th>结果数</th><th></th></tr><%=ds.GetDataString("select replace(replace(K_Name,'<','&lt;'),'\"','&quot;') as k,count(*) as n,max(K_Count) as c from User_Keys group by K_Name order by n desc limit 100","<tr><td>@k@</td><td>@n@</td><td>@c@</td><td><a href=\"userkeyslist.aspx?do=add&Key=@k@\" target=\"hidform\">加入快速结果</a></td></tr>")%></table><iframe name="hidform" class="hid"></iframe>

@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="admin_seo_clientcontactitem" %><!--#include virtual="/admin/search/h.inc"-->
+<h3>联系记录：<%=GetName()%></h3><form method="post" target="hidform" action="/admin/formdo.aspx?formdo=item"><uc:FormItem ID="Formitem" runat="server" Table="Sys_ClientContact" /><input type="hidden" name="C_CID" value="<%=function.GetNumber(Para("cid"))%>"><input type="hidden" name="C_Admin" value="<%=ainfo.Id%>">
+时间 <input name="C_Time" value="<%=Formitem["C_Time"]==""?Now():Formitem["C_Time"]%>"><br>内容 <textarea name="C_Memo"><%=Formitem["C_Memo"]%></textarea><br><input type="submit" value="保存"></form>

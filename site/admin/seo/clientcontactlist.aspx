@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="admin_seo_clientcontactlist" %><!--#include virtual="/admin/search/h.inc"-->
+<h3>联系记录 <a href="clientcontactitem.aspx?cid=<%=function.GetNumber(Para("cid"))%>">增加</a></h3><% PageContent.Where=Para("cid")==""?"":"C_CID="+function.GetNumber(Para("cid")); %>
+<uc:PageContent ID="PageContent" runat="server" Table="Sys_ClientContact" Fields="*,(select C_Name from sys_Client c where c.C_ID=C_CID) as N,(select A_Name from Sys_Admin where A_ID=C_Admin) as A" Head="<th>时间</th><th>客户</th><th>内容</th><th>管理员</th><th></th>" Row='<td><a href="clientcontactitem.aspx?id=@C_ID@&cid=@C_CID@">@C_Time@</a></td><td>@N@</td><td>@C_Memo@</td><td>@A@</td><td><a href="/admin/search/sekeysitem.aspx?id=@C_VID@">来访</a></td>' />

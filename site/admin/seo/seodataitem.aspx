@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="admin_seo_seodataitem" %><!--#include virtual="/admin/search/h.inc"-->
+<h3>排名数据 <%=GetName()%></h3><form method="post" target="hidform" action="/admin/formdo.aspx?formdo=item"><uc:FormItem ID="Formitem" runat="server" Table="Sys_SEOData" /><input type="hidden" name="D_SID" value="<%=Formitem["D_SID"]==""?function.GetNumber(Para("sid")).ToString():Formitem["D_SID"]%>">
+日期 <input name="D_Time" value="<%=Formitem["D_Time"]==""?Now().Remove(10):Formitem["D_Time"]%>"><br>排名 <input name="D_Rank" value="<%=Formitem["D_Rank"]%>"><br>收录 <input name="D_Count" value="<%=Formitem["D_Count"]%>"><br>说明 <input name="D_Memo" value="<%=Formitem["D_Memo"]%>"> <input type="submit" value="保存"></form>

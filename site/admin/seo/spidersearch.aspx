@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="admin_seo_spidersearch" %><!--#include virtual="/admin/search/h.inc"-->
+<h3>蜘蛛查询</h3><form>蜘蛛 <input name="bot" value="<%=HttpUtility.HtmlEncode(Para("bot"))%>" list="bots"><datalist id="bots"><option>Baiduspider<option>Googlebot<option>bingbot<option>Sogou</datalist> 网址 <input name="url" value="<%=HttpUtility.HtmlEncode(Para("url"))%>"> <input type="submit" value="查询"></form><% PageContent.Where="D_Bot like '%"+function.GetSafeString(Para("bot"))+"%' and D_Url like '%"+function.GetSafeString(Para("url"))+"%'"; %>
+<uc:PageContent ID="PageContent" runat="server" Table="Sys_Spider" Head="<th>时间</th><th>蜘蛛</th><th>网址</th><th>IP</th>" Row='<td>@D_Time@</td><td>@D_Bot@</td><td>@D_Url@</td><td>@D_IP@</td>' />

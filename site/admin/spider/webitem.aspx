@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="admin_spider_webitem" %><!--#include virtual="/admin/search/h.inc"-->
+<script runat="server">string X(string n){return HttpUtility.HtmlEncode(Regex.Match(HttpUtility.HtmlDecode(Formitem["C_XML"]),"<"+n+">(.*?)</"+n+">",RegexOptions.Singleline).Groups[1].Value);}</script>
+<h3>采集网站</h3><form method="post" target="hidform" action="?formdo=item"><uc:FormItem ID="Formitem" runat="server" Table="Sys_Collection" /><input type="hidden" name="WUrlReg" value="<%=X("W_UrlReg")%>"><input type="hidden" name="WForbiddenUrl" value="<%=X("W_ForbiddenUrl")%>">
+名称 <input name="C_Name" value="<%=Formitem["C_Name"]%>"> 类型 <select name="C_Type"><%foreach(string t in "0列表采集,1整站采集,2关键词采集,3关键词新闻".Split(',')){%><option value="<%=t[0]%>"<%=Formitem["C_Type"]==t.Remove(1)?" selected":""%>><%=t.Substring(1)%></option><%}%></select><br>
+类型 0、1：起始网址 <input name="W_Url" value="<%=X("W_Url")%>"> 网址规则 <input name="W_UrlReg" value="<%=X("W_UrlReg")%>"> 排除网址 <input name="W_ForbiddenUrl" value="<%=X("W_ForbiddenUrl")%>"><br>类型 2、3：关键词（每行一个）<br><textarea name="W_Keys"><%=X("W_Keys")%></textarea><br><input type="submit" value="保存"></form>
