@@ -30,7 +30,7 @@ public partial class admin_class_listfile : adminBase
         {
             if (!s_files[i].EndsWith(".aspx"))
             {
-                string[] s_parts = s_files[i].Split('\\');
+                string[] s_parts = s_files[i].Split('\\', '/');
                 string s_name = s_parts[s_parts.Length - 1];
                 html.Append("<tr><td>" + (i + 1) + "</td><td style='text-align:left;'><input onclick=\"SelectRow(this)\" type='checkbox' name='itemid' id='box_" + i
                     + "' value='" + s_name + "'  />" + s_name + " &nbsp;<a href='file.aspx?dir=" + Para("dir") + "&fn=" + s_name + "' class='edit'>编辑</a></td></tr>");

@@ -80,7 +80,7 @@ namespace WebCode
             return instance;
         }
 
-        /// 启动时载入各缓存并补齐模板页
+        /// 启动时载入各缓存并重写模板页
         public void AutoRun()
         {
             Reset();
@@ -91,10 +91,7 @@ namespace WebCode
             foreach (string s_row in DataSet.GetInstance().GetDataList("select T_ID,T_Type from User_Template", "@T_ID@,@T_Type@"))
             {
                 string[] arr = s_row.Split(',');
-                if (!System.IO.File.Exists(function.MapPath("/template/html/" + arr[0] + ".aspx")))
-                {
-                    cpt.TemplateModify(0, arr[0], arr[1], "");
-                }
+                cpt.TemplateModify(0, arr[0], arr[1], "");
             }
         }
 

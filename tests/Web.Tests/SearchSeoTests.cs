@@ -109,6 +109,7 @@ public class SearchSeoTests
         await Not("i" + T, Search(T + "b"));
         await Has(RP, Save(S + "relationkeys.aspx", "Sys_RelationKeys", ("R_Key", T + "a"), ("R_Keys", "r" + T)));
         await Has("r" + T, Get(S + "relationkeyslist.aspx"));
+        await Has(">r" + T + "</a>", Search(T + "a"));
     }
 
     [Fact]
