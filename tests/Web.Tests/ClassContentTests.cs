@@ -42,6 +42,25 @@ namespace Web.Tests
         }
 
         [Fact]
+        public async Task ExpiredSiteStopsClassAndContentSaves()
+        {
+            site = await Site.Admin();
+            Task<string> EndDate(string date) => site.Post("/admin/formdo.aspx?formdo=item", ("OperateTable", "sys_data"), ("OperateTable_ID", "5"), ("D_Content", date));
+            await EndDate("2000-01-01");
+            try
+            {
+                var name = Site.Unique("exp");
+                Assert.Contains("到期", await SaveClass(("C_ParentID", "0"), ("C_Name", name), ("C_Url", "/" + name + "/")));
+                Assert.Contains("到期", await SaveContent("0", name));
+                Assert.DoesNotContain(name, await Get("allclass.aspx"));
+            }
+            finally
+            {
+                await EndDate("");
+            }
+        }
+
+        [Fact]
         public async Task ClassItemSavesWithStaticPageAndEdits()
         {
             site = await Site.Admin();
