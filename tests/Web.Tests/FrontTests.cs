@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -16,18 +15,12 @@ namespace Web.Tests
     {
         static string Md5(string s) => Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(s.ToLower())));
 
-        static string Sql(string q)
-        {
-            using var p = Process.Start(new ProcessStartInfo("python3", new[] { "-c", "import sqlite3,sys;print('\\n'.join('|'.join(map(str,r)) for r in sqlite3.connect(sys.argv[1],timeout=30).execute(sys.argv[2])))", Site.Dir + "/data/site.db", q }) { RedirectStandardOutput = true });
-            return p.StandardOutput.ReadToEnd().Trim();
-        }
-
         // The admin's class form sets C_URLMd5 and reloads the menu.
         static async Task<(string id, string url)> AddClass(Site a, string name, params (string, string)[] more)
         {
             var url = "/" + name + "/";
             await a.Post("/admin/class/classitem.aspx?formdo=item", new[] { ("OperateTable", "User_Class"), ("OperateTable_ID", ""), ("C_Name", name), ("C_Title", name + "频道"), ("C_Url", url) }.Concat(more).ToArray());
-            return (Sql($"select C_ID from User_Class where C_Url='{url}'"), url);
+            return (Site.Sql($"select C_ID from User_Class where C_Url='{url}'"), url);
         }
 
         static async Task<string> AddContent(Site a, string cid, string url, string title, string text, params (string, string)[] more)
@@ -36,7 +29,7 @@ namespace Web.Tests
                 ("C_URLMd5", Md5(url)), ("C_Content", text), ("C_Status", "1"), ("C_Update", "2026-01-01 10:00:00") };
             f.RemoveAll(x => more.Any(m => m.Item1 == x.Item1));
             await a.Post("/admin/formdo.aspx?formdo=item", f.Concat(more).ToArray());
-            return Sql($"select C_ID from User_Content where C_Url='{url}'");
+            return Site.Sql($"select C_ID from User_Content where C_Url='{url}'");
         }
 
         static string[] Titles(string html, string n) => Regex.Matches(html, n + "t(\\d)").Select(m => m.Groups[1].Value).ToArray();
@@ -139,9 +132,9 @@ namespace Web.Tests
             Assert.Contains("&pn=2", p);
             Assert.Contains(w + "快", fast);
             Assert.Single(Regex.Matches(await s.Text($"/search.aspx?tp=5&wd={w}&pn=2"), "class=\"result\""));
-            Assert.Equal("11", Sql($"select K_Count from User_Keys where K_Name='{w}' order by K_ID desc limit 1"));
+            Assert.Equal("11", Site.Sql($"select K_Count from User_Keys where K_Name='{w}' order by K_ID desc limit 1"));
             Assert.Contains("找到 11 条结果", await s.Text("/search.aspx?tp=5&base64=1&k=/key/" + Convert.ToBase64String(Encoding.UTF8.GetBytes(w))));
-            Assert.Equal($"/content.aspx?id={Sql($"select C_ID from User_Content where C_Url='{url}3.html'")}&number={w}3", (await s.Get("/search.aspx?tp=5&wd=CN-" + w + "3")).Headers.Location.ToString());
+            Assert.Equal($"/content.aspx?id={Site.Sql($"select C_ID from User_Content where C_Url='{url}3.html'")}&number={w}3", (await s.Get("/search.aspx?tp=5&wd=CN-" + w + "3")).Headers.Location.ToString());
             Assert.Equal("/", (await s.Get("/search.aspx?tp=5&wd=")).Headers.Location.ToString());
         }
 
@@ -197,20 +190,20 @@ namespace Web.Tests
             var s = new Site();
             var n = Site.Unique("rec");
             await s.Get($"/operate.aspx?sel=15&href=/{n}.html&name={n}&type=1&class=2");
-            Assert.Equal($"{Md5("/" + n + ".html")}|{n}|2", Sql($"select F_MD5,F_Name,F_Class from sys_Favourite where F_Name='{n}'"));
+            Assert.Equal($"{Md5("/" + n + ".html")}|{n}|2", Site.Sql($"select F_MD5,F_Name,F_Class from sys_Favourite where F_Name='{n}'"));
             await s.Get("/operate.aspx?sel=1109&dns=" + n);
             await s.Get("/operate.aspx?sel=1109&dns=" + n);
-            Assert.Equal("2", Sql($"select C_Finished from Sys_Change where C_Title='{n}'"));
+            Assert.Equal("2", Site.Sql($"select C_Finished from Sys_Change where C_Title='{n}'"));
             s.Http.DefaultRequestHeaders.Referrer = new Uri("http://www.baidu.com/s?wd=" + n);
             await s.Get($"/{n}/v.html");
-            var v = Sql($"select V_ID,V_Engine,V_Url from Sys_VisitedReport where V_Key='{n}'").Split('|');
+            var v = Site.Sql($"select V_ID,V_Engine,V_Url from Sys_VisitedReport where V_Key='{n}'").Split('|');
             Assert.Equal(new[] { "www.baidu.com", $"/{n}/v.html" }, v[1..]);
             await s.Get($"/operate.aspx?sel=18&vid={v[0]}&stay=42");
-            Assert.Equal("42", Sql("select V_StayTime from Sys_VisitedReport where V_ID=" + v[0]));
+            Assert.Equal("42", Site.Sql("select V_StayTime from Sys_VisitedReport where V_ID=" + v[0]));
             var bot = new Site();
             bot.Http.DefaultRequestHeaders.UserAgent.ParseAdd("Googlebot/2.1");
             await bot.Get("/" + n + "/x.html");
-            Assert.Equal("Googlebot/2.1", Sql($"select D_Bot from Sys_Spider where D_Url='/{n}/x.html'"));
+            Assert.Equal("Googlebot/2.1", Site.Sql($"select D_Bot from Sys_Spider where D_Url='/{n}/x.html'"));
         }
 
         [Fact]

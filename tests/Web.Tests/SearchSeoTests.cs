@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -14,13 +13,7 @@ public class SearchSeoTests
     static readonly Lazy<Task<Site>> Shared = new(Setup);
     static Site s;
 
-    static string Sql(string q)
-    {
-        using var p = Process.Start(new ProcessStartInfo("python3", new[] { "-c", "import sqlite3,sys;[print('|'.join(map(str,r))) for r in sqlite3.connect(sys.argv[1],timeout=30).execute(sys.argv[2])]", Site.Dir + "/data/site.db", q }) { RedirectStandardOutput = true });
-        return p.StandardOutput.ReadToEnd().Trim();
-    }
-
-    static string Id(string table, string where) => Sql($"select max(rowid) from {table} where {where}");
+    static string Id(string table, string where) => Site.Sql($"select max(rowid) from {table} where {where}");
 
     static Task<string> Save(string page, string table, params (string, string)[] f) =>
         s.Post(page + "?formdo=item", new[] { ("OperateTable", table) }.Concat(f).ToArray());
@@ -66,7 +59,7 @@ public class SearchSeoTests
         await Has(z, Get("/operate.aspx?sel=5&key=CS" + T));
         var id = Id("Sys_FastResult", $"F_Key='{z}'");
         await Has("reload", s.Post(S + "fasttiplist.aspx?formdo=list&remove=1", ("OperateTable", "Sys_FastResult"), ("itemid", id)));
-        Assert.Equal("1", Sql("select F_Deleted from Sys_FastResult where F_ID=" + id));
+        Assert.Equal("1", Site.Sql("select F_Deleted from Sys_FastResult where F_ID=" + id));
         Assert.Equal("", await Get("/operate.aspx?sel=5&key=cs" + T));
     }
 
@@ -147,7 +140,7 @@ public class SearchSeoTests
         await Has(RP, s.Post(S + "sekeysitem.aspx?formdo=item&Client=1", ("C_ID", "0"), ("C_CID", "0"), ("V_ID", id), ("C_Session", T), ("C_Name", "c" + T), ("C_CMemo", "talk" + T)));
         await Has("<td>c" + T + " <span class='red'>咨询</span></td>", Get(S + "sekeyslist.aspx?rang=10"));
         var cid = Id("sys_Client", $"C_Name='c{T}'");
-        Assert.Equal(cid + "|" + id, Sql($"select C_CID,C_VID from Sys_ClientContact where C_Memo='talk{T}'"));
+        Assert.Equal(cid + "|" + id, Site.Sql($"select C_CID,C_VID from Sys_ClientContact where C_Memo='talk{T}'"));
         await Has(">c" + T + "</a>", Get(S + "selectclient.aspx"));
         await Has("<td>c" + T + "</td><td>talk" + T + "</td><td>admin</td>", Get(O + "clientcontactlist.aspx?cid=" + cid));
         await Has("联系记录：c" + T, Get(O + "clientcontactitem.aspx?cid=" + cid));
@@ -166,7 +159,7 @@ public class SearchSeoTests
         await Has("2020-01-01", Get(O + "seoitem.aspx?id=" + sid));
         await Has("排名数据 s" + T, Get(O + "seodataitem.aspx?id=" + Id("Sys_SEOData", "D_SID=" + sid)));
         await Has("reload", s.Post(O + "seolist.aspx?formdo=list", ("OperateTable", "Sys_SEO"), ("itemid", sid)));
-        Assert.Equal("0|0", Sql($"select count(*),(select count(*) from Sys_SEO where S_ID={sid}) from Sys_SEOData where D_SID={sid}"));
+        Assert.Equal("0|0", Site.Sql($"select count(*),(select count(*) from Sys_SEO where S_ID={sid}) from Sys_SEOData where D_SID={sid}"));
     }
 
     [Fact]
@@ -191,15 +184,15 @@ public class SearchSeoTests
         await Has("有重复", Save(W + "webitem.aspx", "Sys_Collection", f));
         var id = Id("Sys_Collection", $"C_Name='w{T}'");
         string x = "select C_Type,C_XML from Sys_Collection where C_ID=" + id;
-        Assert.StartsWith("0|<W_Modify>1</W_Modify>", Sql(x));
+        Assert.StartsWith("0|<W_Modify>1</W_Modify>", Site.Sql(x));
         await Has("name=\"WUrlReg\" value=\"r1\"", Get(W + "webitem.aspx?id=" + id));
         f[5] = ("WUrlReg", "r1"); f[6] = ("WForbiddenUrl", "f1");
         Task Edit() => Save(W + "webitem.aspx", "Sys_Collection", f.Append(("OperateTable_ID", id)).ToArray());
         await Edit();
-        Assert.Equal("0|<W_Modify>0</W_Modify><W_Url>u</W_Url><W_UrlReg>r1</W_UrlReg><W_ForbiddenUrl>f1</W_ForbiddenUrl>", Sql(x));
+        Assert.Equal("0|<W_Modify>0</W_Modify><W_Url>u</W_Url><W_UrlReg>r1</W_UrlReg><W_ForbiddenUrl>f1</W_ForbiddenUrl>", Site.Sql(x));
         f[1] = ("C_Type", "2"); f[2] = ("W_Keys", "k" + T);
         await Edit();
-        Assert.Equal("2|<W_Keys>k" + T + "</W_Keys>", Sql(x));
+        Assert.Equal("2|<W_Keys>k" + T + "</W_Keys>", Site.Sql(x));
         await Has(">w" + T + "</a>", Get(W + "weblist.aspx"));
     }
 
