@@ -31,7 +31,7 @@ namespace WebCode
         /// 当前参数，去掉指定的参数
         public string GetParameter(string s_no)
         {
-            NameValueCollectionBuilder qs = new NameValueCollectionBuilder();
+            System.Collections.Generic.List<string> qs = new System.Collections.Generic.List<string>();
             foreach (string s_key in Request.QueryString.AllKeys)
             {
                 if (s_key != null && !s_key.Equals(s_no, StringComparison.OrdinalIgnoreCase))
@@ -39,15 +39,7 @@ namespace WebCode
                     qs.Add(s_key + "=" + HttpUtility.UrlEncode(Request.QueryString[s_key]));
                 }
             }
-            return qs.ToString();
-        }
-
-        private class NameValueCollectionBuilder : System.Collections.Generic.List<string>
-        {
-            public override string ToString()
-            {
-                return string.Join("&", ToArray());
-            }
+            return string.Join("&", qs.ToArray());
         }
     }
 
