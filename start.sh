@@ -9,7 +9,7 @@ ROOT=$PWD
 SITE=${SITE:-$ROOT/site}
 RUN=${RUN:-$ROOT/.run}
 stop() {
-    for f in "$RUN"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null; rm -f "$f"; done
+    for f in "$RUN"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null || true; rm -f "$f"; done
     return 0
 }
 if [ "$1" = stop ]; then stop; exit 0; fi
