@@ -1,14 +1,14 @@
-create table if not exists sys_data (D_ID integer primary key,D_Type text not null default '',D_Content text not null default '');
-create table if not exists Sys_Admin (A_ID integer primary key,A_Name text not null default '',A_Password text not null default '',A_Popedom text not null default '',A_Type integer not null default 0,A_OnLineTime text not null default '');
-create table if not exists Sys_AdminLog (L_ID integer primary key,L_AID integer not null default 0,L_Code integer not null default 0,L_Content text not null default '',L_Time text not null default '');
-create table if not exists Sys_Popedom (P_ID integer primary key,P_Code integer not null default 0,P_Type text not null default '',P_Name text not null default '',P_Url text not null default '',P_Order integer not null default 0,P_MOrder integer not null default 0);
-create table if not exists User_Class (C_ID integer primary key,C_ParentID integer not null default 0,C_OtherParentID integer not null default 0,
+create table if not exists sys_data (D_ID integer primary key autoincrement,D_Type text not null default '',D_Content text not null default '');
+create table if not exists Sys_Admin (A_ID integer primary key autoincrement,A_Name text not null default '',A_Password text not null default '',A_Popedom text not null default '',A_Type integer not null default 0,A_OnLineTime text not null default '');
+create table if not exists Sys_AdminLog (L_ID integer primary key autoincrement,L_AID integer not null default 0,L_Code integer not null default 0,L_Content text not null default '',L_Time text not null default '');
+create table if not exists Sys_Popedom (P_ID integer primary key autoincrement,P_Code integer not null default 0,P_Type text not null default '',P_Name text not null default '',P_Url text not null default '',P_Order integer not null default 0,P_MOrder integer not null default 0);
+create table if not exists User_Class (C_ID integer primary key autoincrement,C_ParentID integer not null default 0,C_OtherParentID integer not null default 0,
   C_Name text not null default '',C_Title text not null default '',C_Alias text not null default '',C_Description text not null default '',
   C_Keywords text not null default '',C_Explain text not null default '',C_ParentExplain text not null default '',C_Tags text not null default '',
   C_Order integer not null default 0,C_Template integer not null default 0,C_CTemplate integer not null default 0,C_Type integer not null default 0,
   C_Url text not null default '',C_URLMd5 text not null default '',C_Link text not null default '',C_Repeat integer not null default 0,
   C_Compare text not null default '',C_Image text not null default '',C_Density text not null default '',C_Input text not null default '');
-create table if not exists User_Content (C_ID integer primary key,C_CID integer not null default 0,C_Title text not null default '',
+create table if not exists User_Content (C_ID integer primary key autoincrement,C_CID integer not null default 0,C_Title text not null default '',
   C_OutTitle text not null default '',C_Url text not null default '',C_URLMd5 text not null default '',C_Number text not null default '',
   C_Template integer not null default 0,C_Content text not null default '',C_Summary text not null default '',C_Memo text not null default '',
   C_Image text not null default '',C_BackImage text not null default '',C_SideImage text not null default '',C_OtherUrl text not null default '',
@@ -18,38 +18,38 @@ create table if not exists User_Content (C_ID integer primary key,C_CID integer 
   C_Product text not null default '',C_Correlate text not null default '',C_Density text not null default '',C_Link text not null default '',
   C_Type integer not null default 0,C_Input text not null default '',C_Description text not null default '',C_Keywords text not null default '',
   C_Order integer not null default 0);
-create table if not exists User_Template (T_ID integer primary key,T_Name text not null default '',T_Path text not null default '',T_Type integer not null default 0,T_Disabled text not null default '',T_Memo text not null default '');
-create table if not exists Sys_Field (F_ID integer primary key,F_TID integer not null default 0,F_Name text not null default '',F_Description text not null default '',F_Type integer not null default 0);
-create table if not exists User_Keys (K_ID integer primary key,K_Name text not null default '',K_Type integer not null default 0,K_Time text not null default '',K_IP text not null default '',K_Count integer not null default 0);
-create table if not exists sys_Favourite (F_ID integer primary key,F_MD5 text not null default '',F_Type integer not null default 0,F_Name text not null default '',F_Href text not null default '',F_Time text not null default '',F_Class integer not null default 0);
-create table if not exists Sys_Change (C_ID integer primary key,C_Title text not null default '',C_Time text not null default '',C_Content text not null default '',C_FinishedTime text not null default '',C_Finished integer not null default 0);
-create table if not exists Sys_Collection (C_ID integer primary key,C_Name text not null default '',C_Type integer not null default 0,C_XML text not null default '',C_Time text not null default '');
-create table if not exists Sys_Const (C_ID integer primary key,C_Name text not null default '',C_Content text not null default '',C_Memo text not null default '');
-create table if not exists Sys_CSharp (C_ID integer primary key,C_Name text not null default '',C_Content text not null default '',C_Memo text not null default '');
-create table if not exists Sys_Temp (T_ID integer primary key,T_Name text not null default '',T_Content text not null default '',T_Memo text not null default '');
-create table if not exists Sys_Tip (T_ID integer primary key,T_Code text not null default '',T_Content text not null default '');
-create table if not exists Sys_Error (E_ID integer primary key,E_Time text not null default '',E_Source text not null default '',E_Content text not null default '');
-create table if not exists Sys_InnerLink (I_ID integer primary key,I_Name text not null default '',I_URL text not null default '',I_Title text not null default '');
-create table if not exists Sys_Domain (D_ID integer primary key,D_Name text not null default '',D_Url text not null default '');
-create table if not exists Sys_Redirect (R_ID integer primary key,R_From text not null default '',R_To text not null default '');
-create table if not exists Sys_Rewrite (R_ID integer primary key,R_Name text not null default '',R_From text not null default '',R_To text not null default '',R_Order integer not null default 0);
-create table if not exists Sys_Ask (A_ID integer primary key,A_Title text not null default '',A_Content text not null default '',A_Answer text not null default '',A_Name text not null default '',A_Time text not null default '',A_Status integer not null default 0);
-create table if not exists Sys_Email (E_ID integer primary key,E_Name text not null default '',E_Status integer not null default 0,E_Time text not null default '');
-create table if not exists Sys_EmailBox (B_ID integer primary key,B_From text not null default '',B_To text not null default '',B_Subject text not null default '',B_Date text not null default '',B_Body text not null default '',B_File text not null default '',B_MessageID text not null default '',B_Read integer not null default 0);
-create table if not exists Sys_SendEmail (S_ID integer primary key,S_Title text not null default '',S_EML text not null default '',S_Date text not null default '',S_Memo text not null default '');
-create table if not exists Sys_Thesaurus (T_ID integer primary key,T_Name text not null default '',T_Words text not null default '');
-create table if not exists Sys_RelationKeys (R_ID integer primary key,R_Key text not null default '',R_Keys text not null default '');
-create table if not exists Sys_SearchInfo (S_ID integer primary key,S_Key text not null default '',S_Content text not null default '',S_CID integer not null default 0);
-create table if not exists Sys_CustomRusult (C_ID integer primary key,C_Key text not null default '',C_IDList text not null default '',C_Memo text not null default '');
-create table if not exists Sys_ErrorKeys (E_ID integer primary key,E_Name text not null default '',E_Memo text not null default '');
-create table if not exists Sys_FastResult (F_ID integer primary key,F_Key text not null default '',F_Count integer not null default 0,F_Spell text not null default '',F_Order integer not null default 0,F_Deleted integer not null default 0);
-create table if not exists Sys_Spider (D_ID integer primary key,D_Time text not null default '',D_Bot text not null default '',D_Url text not null default '',D_IP text not null default '');
-create table if not exists Sys_SEO (S_ID integer primary key,S_Name text not null default '',S_Url text not null default '',S_Keys text not null default '',S_Memo text not null default '');
-create table if not exists Sys_SEOData (D_ID integer primary key,D_SID integer not null default 0,D_Time text not null default '',D_Rank integer not null default 0,D_Count integer not null default 0,D_Memo text not null default '');
-create table if not exists sys_Client (C_ID integer primary key,C_Name text not null default '',C_Memo text not null default '',C_Session text not null default '',C_Time text not null default '',C_Type integer not null default 0);
-create table if not exists Sys_ClientContact (C_ID integer primary key,C_CID integer not null default 0,C_VID integer not null default 0,C_Time text not null default '',C_Memo text not null default '',C_Admin integer not null default 0);
-create table if not exists Sys_VisitedReport (V_ID integer primary key,V_Date text not null default '',V_Key text not null default '',V_Engine text not null default '',V_Referrer text not null default '',V_Url text not null default '',V_IP text not null default '',V_Session text not null default '',V_StayTime integer not null default 0,V_Memo text not null default '',V_Stop integer not null default 0,V_Client integer not null default 0);
-create table if not exists Sys_VisitedStop (S_ID integer primary key,S_Pattern text not null default '',S_Class text not null default '');
+create table if not exists User_Template (T_ID integer primary key autoincrement,T_Name text not null default '',T_Path text not null default '',T_Type integer not null default 0,T_Disabled text not null default '',T_Memo text not null default '');
+create table if not exists Sys_Field (F_ID integer primary key autoincrement,F_TID integer not null default 0,F_Name text not null default '',F_Description text not null default '',F_Type integer not null default 0);
+create table if not exists User_Keys (K_ID integer primary key autoincrement,K_Name text not null default '',K_Type integer not null default 0,K_Time text not null default '',K_IP text not null default '',K_Count integer not null default 0);
+create table if not exists sys_Favourite (F_ID integer primary key autoincrement,F_MD5 text not null default '',F_Type integer not null default 0,F_Name text not null default '',F_Href text not null default '',F_Time text not null default '',F_Class integer not null default 0);
+create table if not exists Sys_Change (C_ID integer primary key autoincrement,C_Title text not null default '',C_Time text not null default '',C_Content text not null default '',C_FinishedTime text not null default '',C_Finished integer not null default 0);
+create table if not exists Sys_Collection (C_ID integer primary key autoincrement,C_Name text not null default '',C_Type integer not null default 0,C_XML text not null default '',C_Time text not null default '');
+create table if not exists Sys_Const (C_ID integer primary key autoincrement,C_Name text not null default '',C_Content text not null default '',C_Memo text not null default '');
+create table if not exists Sys_CSharp (C_ID integer primary key autoincrement,C_Name text not null default '',C_Content text not null default '',C_Memo text not null default '');
+create table if not exists Sys_Temp (T_ID integer primary key autoincrement,T_Name text not null default '',T_Content text not null default '',T_Memo text not null default '');
+create table if not exists Sys_Tip (T_ID integer primary key autoincrement,T_Code text not null default '',T_Content text not null default '');
+create table if not exists Sys_Error (E_ID integer primary key autoincrement,E_Time text not null default '',E_Source text not null default '',E_Content text not null default '');
+create table if not exists Sys_InnerLink (I_ID integer primary key autoincrement,I_Name text not null default '',I_URL text not null default '',I_Title text not null default '');
+create table if not exists Sys_Domain (D_ID integer primary key autoincrement,D_Name text not null default '',D_Url text not null default '');
+create table if not exists Sys_Redirect (R_ID integer primary key autoincrement,R_From text not null default '',R_To text not null default '');
+create table if not exists Sys_Rewrite (R_ID integer primary key autoincrement,R_Name text not null default '',R_From text not null default '',R_To text not null default '',R_Order integer not null default 0);
+create table if not exists Sys_Ask (A_ID integer primary key autoincrement,A_Title text not null default '',A_Content text not null default '',A_Answer text not null default '',A_Name text not null default '',A_Time text not null default '',A_Status integer not null default 0);
+create table if not exists Sys_Email (E_ID integer primary key autoincrement,E_Name text not null default '',E_Status integer not null default 0,E_Time text not null default '');
+create table if not exists Sys_EmailBox (B_ID integer primary key autoincrement,B_From text not null default '',B_To text not null default '',B_Subject text not null default '',B_Date text not null default '',B_Body text not null default '',B_File text not null default '',B_MessageID text not null default '',B_Read integer not null default 0);
+create table if not exists Sys_SendEmail (S_ID integer primary key autoincrement,S_Title text not null default '',S_EML text not null default '',S_Date text not null default '',S_Memo text not null default '');
+create table if not exists Sys_Thesaurus (T_ID integer primary key autoincrement,T_Name text not null default '',T_Words text not null default '');
+create table if not exists Sys_RelationKeys (R_ID integer primary key autoincrement,R_Key text not null default '',R_Keys text not null default '');
+create table if not exists Sys_SearchInfo (S_ID integer primary key autoincrement,S_Key text not null default '',S_Content text not null default '',S_CID integer not null default 0);
+create table if not exists Sys_CustomRusult (C_ID integer primary key autoincrement,C_Key text not null default '',C_IDList text not null default '',C_Memo text not null default '');
+create table if not exists Sys_ErrorKeys (E_ID integer primary key autoincrement,E_Name text not null default '',E_Memo text not null default '');
+create table if not exists Sys_FastResult (F_ID integer primary key autoincrement,F_Key text not null default '',F_Count integer not null default 0,F_Spell text not null default '',F_Order integer not null default 0,F_Deleted integer not null default 0);
+create table if not exists Sys_Spider (D_ID integer primary key autoincrement,D_Time text not null default '',D_Bot text not null default '',D_Url text not null default '',D_IP text not null default '');
+create table if not exists Sys_SEO (S_ID integer primary key autoincrement,S_Name text not null default '',S_Url text not null default '',S_Keys text not null default '',S_Memo text not null default '');
+create table if not exists Sys_SEOData (D_ID integer primary key autoincrement,D_SID integer not null default 0,D_Time text not null default '',D_Rank integer not null default 0,D_Count integer not null default 0,D_Memo text not null default '');
+create table if not exists sys_Client (C_ID integer primary key autoincrement,C_Name text not null default '',C_Memo text not null default '',C_Session text not null default '',C_Time text not null default '',C_Type integer not null default 0);
+create table if not exists Sys_ClientContact (C_ID integer primary key autoincrement,C_CID integer not null default 0,C_VID integer not null default 0,C_Time text not null default '',C_Memo text not null default '',C_Admin integer not null default 0);
+create table if not exists Sys_VisitedReport (V_ID integer primary key autoincrement,V_Date text not null default '',V_Key text not null default '',V_Engine text not null default '',V_Referrer text not null default '',V_Url text not null default '',V_IP text not null default '',V_Session text not null default '',V_StayTime integer not null default 0,V_Memo text not null default '',V_Stop integer not null default 0,V_Client integer not null default 0);
+create table if not exists Sys_VisitedStop (S_ID integer primary key autoincrement,S_Pattern text not null default '',S_Class text not null default '');
 insert or ignore into sys_data (D_ID,D_Type,D_Content) values
  (1,'WebID','0'),
  (2,'WebName','示例网站'),

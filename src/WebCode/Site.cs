@@ -304,7 +304,7 @@ namespace WebCode
                 t["A_Name"] = function.GetPara("A_Name");
                 t["A_Popedom"] = new string(arr);
                 t.AddOrUpdate();
-                SysAdminLog.GetInstance().AddLog("3", "保存管理员“" + t["A_Name"] + "”。");
+                SysAdminLog.GetInstance().AddLog(function.GetPara("OperateTable_ID") == "" ? "1" : "3", "保存管理员“" + t["A_Name"] + "”。");
                 function.RunScript("parent.ReturnPage();");
             }
             else

@@ -8,12 +8,13 @@ using Microsoft.CSharp;
 
 namespace WebCode
 {
-    /// 模板翻译：@@Const.名称(参数)@@ 常量，@@Csharp.名称(参数)@@ C#函数，@@Table.字段@@ 当前记录，##...## 为嵌套写法
+    /// 模板翻译：@@Const.名称(参数)@@ 常量，@@Temp.名称@@ 模板片段，@@Csharp.名称(参数)@@ C#函数，@@Table.字段@@ 当前记录，##...## 为嵌套写法
     public class Translate
     {
         private static Dictionary<string, string> dic_const = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private static Dictionary<string, string> dic_temp = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private static Type type_csharp;
-        private static readonly Regex reg_call = new Regex(@"@@(?<type>Const|Csharp|Table)\.(?<name>[\w\-]+)(\((?<args>[^@()]*)\))?@@", RegexOptions.IgnoreCase);
+        private static readonly Regex reg_call = new Regex(@"@@(?<type>Const|Csharp|Table|Temp)\.(?<name>[\w\-]+)(\((?<args>[^@()]*)\))?@@", RegexOptions.IgnoreCase);
         public Table UseTable;
 
         public static void Initialize()
@@ -26,6 +27,13 @@ namespace WebCode
                 dic[arr[0].Trim()] = arr[1];
             }
             dic_const = dic;
+            Dictionary<string, string> temp = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string s_row in ds.GetDataList("select T_Name,T_Content from Sys_Temp", "@T_Name@\n@T_Content@"))
+            {
+                string[] arr = s_row.Split(new char[] { '\n' }, 2);
+                temp[arr[0].Trim()] = arr[1];
+            }
+            dic_temp = temp;
             string s_code = ds.GetDataString("select C_Content from Sys_CSharp", "@C_Content@\r\n");
             CompilerParameters cp = new CompilerParameters(new string[] { "System.dll", "System.Web.dll", "System.Data.dll" });
             cp.GenerateInMemory = true;
@@ -74,6 +82,9 @@ namespace WebCode
                         s_value = s_value.Replace("@para" + (i + 1) + "@", args[i]);
                     }
                     return s_value;
+                case "temp":
+                    string s_temp;
+                    return dic_temp.TryGetValue(s_name, out s_temp) ? s_temp : "";
                 case "table":
                     return UseTable == null ? "" : UseTable[s_name];
                 default:

@@ -29,7 +29,16 @@ namespace WebCode
             rules.Add(new string[] { @"^/robots\.txt$", "/operate.aspx?sel=24" });
             foreach (string s_row in ds.GetDataList("select R_From,R_To from Sys_Rewrite order by R_Order,R_ID", "@R_From@\n@R_To@"))
             {
-                rules.Add(s_row.Split('\n'));
+                string[] arr = s_row.Split('\n');
+                try
+                {
+                    new Regex(arr[0]);
+                    rules.Add(arr);
+                }
+                catch (ArgumentException ex)
+                {
+                    TempLog.GetLogger("URLRewriter").WriteLog("重写规则 " + arr[0] + " | error=" + ex.Message);
+                }
             }
             Dictionary<string, string> redirect = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (string s_row in ds.GetDataList("select R_From,R_To from Sys_Redirect", "@R_From@\n@R_To@"))
@@ -66,7 +75,7 @@ namespace WebCode
         {
             HttpContext context = ((HttpApplication)sender).Context;
             URLRewriter rewriter = GetInstance();
-            string s_path = context.Request.Path;
+            string s_path = context.Request.RawUrl.Split('?')[0] == "/" ? "/" : context.Request.Path;
             string s_to;
             if (rewriter.dic_redirect.TryGetValue(s_path, out s_to) || rewriter.dic_redirect.TryGetValue(context.Request.Url.Host + s_path, out s_to))
             {

@@ -21,7 +21,7 @@ namespace WebCode
 
         public static string GetPara(string s_name)
         {
-            return Context.Request[s_name] ?? "";
+            return Context.Request.QueryString[s_name] ?? Context.Request.Form[s_name] ?? "";
         }
 
         public static int GetNumber(object o_value)
@@ -149,7 +149,7 @@ namespace WebCode
         public static string GetDate(string s_in)
         {
             DateTime d_value = GetDateTime(s_in);
-            return d_value == DateTime.MinValue ? "" : d_value.ToString("yyyy-MM-dd");
+            return (d_value == DateTime.MinValue ? DateTime.Now : d_value).ToString("yyyy-MM-dd");
         }
 
         public static string GetTime(string s_in)

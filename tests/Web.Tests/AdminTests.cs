@@ -158,6 +158,13 @@ namespace Web.Tests
                 ("R_Name", u), ("R_From", "^/" + u + "\\.html"), ("R_To", "/admin/default.aspx"), ("R_Order", "0")));
             Assert.Contains(u, await site.Text("/admin/manage/urlrewritelist.aspx"));
             Assert.Contains("管理登录", await new Site().Text("/" + u + ".html"));
+            await site.Post("/admin/manage/urlrewriteitem.aspx?formdo=item", ("OperateTable", "Sys_Rewrite"), ("OperateTable_ID", ""),
+                ("R_Name", "b" + u), ("R_From", "^/bad(" + u), ("R_To", "/"), ("R_Order", "0"));
+            var bad = Regex.Match(await site.Text("/admin/manage/urlrewritelist.aspx"), "urlrewriteitem.aspx\\?id=(\\d+)\">b" + u).Groups[1].Value;
+            Assert.Contains("^/bad(" + u, await site.Text("/admin/function/errorlist.aspx"));
+            Assert.Contains("管理登录", await new Site().Text("/" + u + ".html"));
+            Assert.Contains("reload", await site.Post("/admin/manage/urlrewritelist.aspx?formdo=list", ("OperateTable", "Sys_Rewrite"), ("itemid", bad)));
+            Assert.DoesNotContain("b" + u, await site.Text("/admin/manage/urlrewritelist.aspx"));
 
             await site.Post("/admin/manage/redirectitem.aspx?formdo=item", ("OperateTable", "Sys_Redirect"), ("OperateTable_ID", ""),
                 ("R_From", "/old-" + u + ".html"), ("R_To", "/new-" + u + ".html"));
@@ -168,12 +175,16 @@ namespace Web.Tests
             Assert.Contains("reload", await site.Post("/admin/manage/301redirect.aspx?formdo=list", ("OperateTable", "Sys_Redirect"), ("itemid", id)));
             Assert.NotEqual(HttpStatusCode.MovedPermanently, (await new Site().Get("/old-" + u + ".html")).StatusCode);
 
-            await site.Post("/admin/manage/domainitem.aspx?formdo=item", ("OperateTable", "Sys_Domain"), ("OperateTable_ID", ""), ("D_Name", u + ".example"), ("D_Url", "/"));
+            await site.Post("/admin/manage/domainitem.aspx?formdo=item", ("OperateTable", "Sys_Domain"), ("OperateTable_ID", ""), ("D_Name", u + ".example"), ("D_Url", "/admin/default.aspx"));
             Assert.Contains(u + ".example", await site.Text("/admin/manage/domainlist.aspx"));
+            var req = new HttpRequestMessage(HttpMethod.Get, "/");
+            req.Headers.Host = u + ".example";
+            Assert.Contains("管理登录", await (await site.Http.SendAsync(req)).Content.ReadAsStringAsync());
+            Assert.DoesNotContain("管理登录", await new Site().Text("/"));
         }
 
         [Fact]
-        public async Task SavedConstantAndCsharpFunctionRenderOnFrontPage()
+        public async Task SavedConstantCsharpFunctionAndFragmentRenderOnFrontPage()
         {
             var site = await Site.Admin();
             var fn = Site.Unique("Fn");
@@ -185,10 +196,15 @@ namespace Web.Tests
             try
             {
                 await site.Post("/admin/function/constitem.aspx?formdo=item", ("OperateTable", "Sys_Const"), ("OperateTable_ID", "2"),
-                    ("C_Content", robots + "\n# " + fn + " @@Csharp." + fn + "('a')@@"));
+                    ("C_Content", robots + "\n# " + fn + " @@Csharp." + fn + "('a')@@ @@Temp." + fn + "@@"));
                 var text = await new Site().Text("/robots.txt");
                 Assert.Contains("Disallow: /admin/", text);
-                Assert.Contains("# " + fn + " [aa]", text);
+                Assert.Contains("# " + fn + " [aa] ", text);
+                await site.Post("/admin/function/tempitem.aspx?formdo=item", ("OperateTable", "Sys_Temp"), ("OperateTable_ID", ""), ("T_Name", fn), ("T_Content", "=" + fn + "="));
+                Assert.Contains("[aa] =" + fn + "=", await new Site().Text("/robots.txt"));
+                var tid = Regex.Match(await site.Text("/admin/function/templist.aspx"), "tempitem.aspx\\?id=(\\d+)\">" + fn).Groups[1].Value;
+                await site.Post("/admin/function/templist.aspx?formdo=list", ("OperateTable", "Sys_Temp"), ("itemid", tid));
+                Assert.DoesNotContain("=" + fn + "=", await new Site().Text("/robots.txt"));
             }
             finally
             {
@@ -204,8 +220,6 @@ namespace Web.Tests
         {
             var site = await Site.Admin();
             var u = Site.Unique("t");
-            await site.Post("/admin/function/tempitem.aspx?formdo=item", ("OperateTable", "Sys_Temp"), ("OperateTable_ID", ""), ("T_Name", u), ("T_Content", "x"));
-            Assert.Contains(u, await site.Text("/admin/function/templist.aspx"));
             await site.Post("/admin/formdo.aspx?formdo=item", ("OperateTable", "Sys_Tip"), ("OperateTable_ID", ""), ("T_Code", u), ("T_Content", "tip"));
             Assert.Contains(u, await site.Text("/admin/function/tiplist.aspx"));
             Assert.Contains("保存失败", await site.Post("/admin/formdo.aspx?formdo=item", ("OperateTable", "No" + u), ("OperateTable_ID", "")));

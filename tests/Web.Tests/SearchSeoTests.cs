@@ -115,6 +115,7 @@ public class SearchSeoTests
         await Has("<td>" + T + "a</td>", Get(l + $"rang=6&from={day}&to={day}"));
         await Not(T, Get(l + "rang=1"));
         await Not(T, Get(l + $"rang=5&date={DateTime.Now.AddDays(-1):yyyy-MM-dd}"));
+        await Has("<td>" + T + "a</td>", Get(l + "rang=6&from=&to="));
         await Has("reload", Get(a));
         await Has("已经存在", Get(a));
         await Has(T + "u", Get("/operate.aspx?sel=5&key=" + T + "u"));
@@ -171,6 +172,7 @@ public class SearchSeoTests
         await b.Text("/default.aspx?p=" + T);
         await Has(T, Get(O + "spiderlist.aspx?rang=2"));
         await Not(T, Get(O + "spiderlist.aspx?rang=4"));
+        await Has(T, Get(O + "spidersearch.aspx"));
         await Has("共 1 条", Get(O + "spidersearch.aspx?bot=googlebot&url=" + T));
         await Has("共 0 条", Get(O + "spidersearch.aspx?bot=baiduspider&url=" + T));
     }
