@@ -76,7 +76,7 @@ public partial class common_operate : contentPT {
 					break;
 				//获取接口
 				case 20:
-					string s_uri = WebCode.function.GetPage("http://" + Request.Url.Host + Para("to"));
+					string s_uri = WebCode.function.GetPage("http://" + Request.Url.Host + ":" + Request.Url.Port + Para("to"));
 					s_uri = s_uri.Replace("\r\n", "\\r\\n");
 					Response.Write(WebCode.function.DocumentWrite(s_uri));
 					break;

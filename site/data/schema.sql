@@ -133,4 +133,4 @@ insert or ignore into Sys_VisitedStop (S_ID,S_Pattern,S_Class) values (1,'google
 insert or ignore into Sys_CSharp (C_ID,C_Name,C_Content,C_Memo) values
  (1,'ShowVisitedStop','public static string ShowVisitedStop(string s){int i;int.TryParse(s,out i);return i==0?"正常":"已屏蔽：";}','访问状态'),
  (2,'GetSelectValue','public static string GetSelectValue(string value,string options){foreach(string o in options.Split(''|'')){string[] a=o.Split('','');if(a.Length>1&&a[0].Trim()==value.Trim())return a[1];}return "";}','选项值的名称');
-insert or ignore into Sys_Tip (T_ID,T_Code,T_Content) values (1,'1-1','访问路径，如 /news/，留空时自动生成。');
+insert or ignore into Sys_Tip (T_ID,T_Code,T_Content) values (1,'1-1','访问路径，如 /news/，其中的 @c_id@ 换成栏目的编号。');

@@ -149,7 +149,7 @@ namespace WebCode
         {
             string[] arr = Regex.Split(table["C_Content"], "#page#");
             int i_part = Math.Min(Math.Max(function.GetNumber(Para("page")), 1), arr.Length);
-            string s_url = table["C_Url"] + "?page=@pagenumber@";
+            string s_url = table["C_Url"].Replace("@c_id@", table["C_ID"]) + "?page=@pagenumber@";
             return SysInnerLink.GetInstance().ReplaceInnerUrl(arr[i_part - 1], true) + "<div class=\"page\">" + function.GetNumberPage(s_url, i_part, arr.Length) + "</div>";
         }
 

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="uc" TagName="PageContent" Src="/common/pageContent.ascx" %>
 <!DOCTYPE html><meta charset="utf-8"><link rel="stylesheet" href="/admin/css/admin.css"><script src="/admin/js/admin.js"></script>
 <h3><a href="default.aspx">栏目</a> &gt; <%=WebCode.UserClass.GetInstance().GetPathString(Para("cid"), "<a href=\"default.aspx?pid=@id@\">@name@</a>") %> 内容 <a href="contentitem.aspx?cid=<%=WebCode.function.GetNumber(Para("cid")) %>&<%=GetInheritClass() %>">增加</a></h3>
-<% PageContent.Where = "C_CID=" + WebCode.function.GetNumber(Para("cid")); %>
+<% PageContent.Where = Para("cid") == "" ? "" : "C_CID=" + WebCode.function.GetNumber(Para("cid")); %>
 <uc:PageContent ID="PageContent" runat="server" Table="User_Content" Action="?formdo=list" Head="<th>标题</th><th>路径</th><th>更新</th>" Row='<td><a href="contentitem.aspx?id=@C_ID@">@C_Title@</a></td><td>@C_Url@</td><td>@C_Update@</td>' />
 <p><select id="para"><%=ds.GetDataString("select C_ID,C_Name from User_Class order by C_ParentID,C_Order", "<option value=\"@C_ID@\">@C_Name@</option>") %></select> <input type="button" value="移动" onclick="Do('move')"> <input type="button" value="复制" onclick="Do('copy')"> <label><input type="checkbox" id="sync">同步</label> <input type="button" value="更新时间" onclick="Do('update')"> <input type="button" value="批量" onclick="Do('batch')"></p><iframe name="bat" height="40"></iframe>
 <script>function Do(x) { var f = document.forms[0]; f.action = x == 'batch' ? 'batchdo.aspx?type=1' : '?formdo=' + x + '&para=' + $T('para').value + ($T('sync').checked ? '&sync=1' : ''); f.target = x == 'batch' ? 'bat' : 'hidform'; f.submit(); f.action = '?formdo=list'; f.target = 'hidform'; }</script>
