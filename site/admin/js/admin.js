@@ -24,6 +24,6 @@ function CheckRepeat() {
     if (confirm('内容与已有的内容重复，仍然保存吗？')) { f.Repeat.value = '1'; f.submit(); }
 }
 function Tip() { alert('保存完成！'); }
-function RefreshClass(pid) { location.reload(); }
+function RefreshClass(pid) { parent.location.href = '/admin/class/default.aspx?pid=' + pid; }
 var o_pageTemplate = {};
-if (window.name == 'main' || window == top) { top.o_parentFrame = window; }
+if (window.name == 'main' || window.name == 'list' || window == top) { top.o_parentFrame = window; }
