@@ -2,18 +2,30 @@
 <%@ Register TagPrefix="uc" TagName="FormItem" Src="/common/formitem.ascx" %>
 <script runat="server">string V(string c, string p) { return Para("id") == "" ? Server.HtmlEncode(p) : Formitem[c]; }</script>
 <!DOCTYPE html><meta charset="utf-8"><link rel="stylesheet" href="/admin/css/admin.css"><script src="/admin/js/admin.js"></script>
-<h3>内容</h3><form method="post" target="hidform" action="?formdo=item" onsubmit="CRelation.value=C_Correlate.value+','+C_Product.value"><uc:FormItem ID="Formitem" runat="server" Table="User_Content" />
+<h3>内容</h3><form method="post" target="hidform" action="?formdo=item" onsubmit="CRelation.value=C_Correlate.value+','+C_Product.value;S()"><uc:FormItem ID="Formitem" runat="server" Table="User_Content" />
 <input type="hidden" name="C_CID" value="<%=V("C_CID", Para("cid")) %>"><input type="hidden" name="CUrl" value="<%=Formitem["C_Url"] %>"><input type="hidden" name="CImage" value="<%=Formitem["C_Image"] %>"><input type="hidden" name="Repeat" value="0"><input type="hidden" name="CRelation">
-标题 <input name="C_Title" size="60" value="<%=Formitem["C_Title"] %>"><br>
-路径 <input name="C_Url" value="<%=Formitem["C_Url"] %>"> <%=GetTip("1-2") %> 更新 <input name="C_Update" value="<%=V("C_Update", Now()) %>"> <label><input type="checkbox" name="C_Repeat" value="1" <%=Formitem["C_Repeat"] == "1" ? "checked" : "" %>>重复页</label><br>
-模板 <select name="C_Template"><option value="0">默认</option><%=ds.GetDataString("select T_ID,T_Name from User_Template where T_Type=1", "<option value=\"@T_ID@\">@T_Name@</option>") %></select>
+标题 <input name="C_Title" size="60" value="<%=Formitem["C_Title"] %>"> <label>外标题 <input name="C_OutTitle" size="40" value="<%=Formitem["C_OutTitle"] %>"></label><br>
+路径 <input name="C_Url" value="<%=Formitem["C_Url"] %>"> <input type="button" value="翻译" onclick="U(1)"> <input type="button" value="型号" onclick="U(2)"> <input type="button" value="序号" onclick="U(7)"> <%=GetTip("1-2") %> 更新 <input name="C_Update" value="<%=V("C_Update", Now()) %>"> <label><input type="checkbox" name="C_Repeat" value="1" <%=Formitem["C_Repeat"] == "1" ? "checked" : "" %>>重复页</label><br>
+模板 <select name="C_Template" onchange="T(); I()"><option value="0">默认</option><%=ds.GetDataString("select T_ID,T_Name from User_Template where T_Type=1", "<option value=\"@T_ID@\">@T_Name@</option>") %></select>
 类型 <select name="C_Type"><option value="0">文章</option><option value="1">产品</option></select>
-状态 <select name="C_Status"><option value="1">发布</option><option value="2">推荐</option><option value="0">草稿</option></select><br>
+状态 <select name="C_Status"><option value="1">发布</option><option value="2">推荐</option><option value="0">草稿</option></select> <label>编号 <input name="C_Number" value="<%=Formitem["C_Number"] %>"></label> <label>价格 <input name="C_Price" size="8" value="<%=Formitem["C_Price"] %>"></label><br>
 标签 <input name="C_Tags" size="60" value="<%=Formitem["C_Tags"] %>"> <%=Formitem["C_Density"] %><br>
-内链 <input name="C_Link" value="<%=Formitem["C_Link"] %>"> 图片 <input name="C_Image" value="<%=Formitem["C_Image"] %>"> <label><input type="checkbox" name="chkwater" value="1">水印</label><br>
-摘要 <textarea name="C_Summary"><%=Formitem["C_Summary"] %></textarea><br>
-正文 <textarea name="C_Content" cols="80" rows="12"><%=Formitem["C_Content"] %></textarea> #page# 分页<br>
+内链 <input name="C_Link" value="<%=Formitem["C_Link"] %>"> <span>图片 <input name="C_Image" value="<%=Formitem["C_Image"] %>"> <input type="file" id="upfile"> <label><input type="checkbox" id="chkimg" checked>缩略图</label> 宽 <input id="selwidth" size="4" value="200"> <input type="button" value="上传" onclick="G('/admin/dynamic.aspx?sel=3', function (t) { f.C_Image.value = t; }, Up())"></span> <label><input type="checkbox" name="chkwater" value="1">水印</label><br>
+<label>摘要 <textarea name="C_Summary"><%=Formitem["C_Summary"] %></textarea></label><br>
+正文 <textarea name="C_Content" cols="80" rows="12"><%=Formitem["C_Content"] %></textarea> #page# 分页 <input type="button" value="模板正文" onclick="G('/admin/dynamic.aspx?sel=5&temp=' + f.C_Template.value, function (t) { f.C_Content.value = t.replace(/\\r\\n/g, '\n'); })"><br>
+比较 <span id="cmp"></span><input type="hidden" name="C_Compare" value="<%=Formitem["C_Compare"] %>"><br>
+录入 <span id="inp"></span><input type="hidden" name="C_Input" value="<%=Formitem["C_Input"] %>"><br>
+<label>备注 <textarea name="C_Memo"><%=Formitem["C_Memo"] %></textarea></label><br>
 相关 <input name="C_Correlate" value="<%=Formitem["C_Correlate"] %>"><input type="button" value="选择" onclick="P('C_Correlate')"> 组合 <input name="C_Product" value="<%=Formitem["C_Product"] %>"><input type="button" value="选择" onclick="P('C_Product')"> <%=Server.HtmlEncode(GetRelationContent(Para("id"))) %><br>
-<input type="submit" value="保存"></form>
-<script>var f = document.forms[0]; f.C_Template.value = '<%=V("C_Template", Para("template")) %>' || 0; f.C_Type.value = '<%=V("C_Type", Para("type")) %>' || 0; f.C_Status.value = '<%=V("C_Status", "1") %>';
-function P(n) { open('/admin/getcontent/default.aspx?f=' + n + '&nid=<%=WebCode.function.GetNumber(Para("id")) %>,' + f[n].value, 'pick'); }</script>
+<input type="submit" value="保存"></form><% if (Para("id") != "") tableclass = new WebCode.Table("User_Class", Formitem["C_CID"]); %>
+<script src="/admin/dynamic.aspx?sel=6"></script><script>var f = document.forms[0]; f.C_Template.value = '<%=V("C_Template", Para("template")) %>' || 0; f.C_Type.value = '<%=V("C_Type", Para("type")) %>' || 0; f.C_Status.value = '<%=V("C_Status", "1") %>';
+function P(n) { open('/admin/getcontent/default.aspx?f=' + n + '&nid=<%=WebCode.function.GetNumber(Para("id")) %>,' + f[n].value, 'pick'); }
+var o_hide = [], s_dir = '<%=tableclass["C_Url"] %>'.replace(/[^\/]*$/, '');
+function G(u, fn, d) { var x = new XMLHttpRequest(); x.open(d ? 'POST' : 'GET', u); x.onload = function () { fn(x.responseText); }; x.send(d); }
+function Up() { var d = new FormData(); d.append('file', $T('upfile').files[0]); d.append('chkimg', $T('chkimg').checked ? '1' : ''); d.append('selwidth', $T('selwidth').value); return d; }
+function U(n) { var v = encodeURIComponent(f.C_Title.value); G('/admin/dynamic.aspx?sel=' + n + '&value=' + v + '&title=' + v, function (t) { var a = t.split('|'); if (t && n == 2) f.C_OutTitle.value = a[1]; if (t) f.C_Url.value = s_dir + (n == 7 ? <%=WebCode.function.GetNumber(Para("id")) %> || +t + 1 : a[0]) + '.html'; }); }
+function T() { o_hide.forEach(function (e) { e.style.display = ''; }); o_hide = []; (top.o_pageTemplate[f.C_Template.value] || '').split(',').forEach(function (n) { var e = f[n]; if (e && e.parentNode) { e = e.parentNode == f ? e : e.parentNode; e.style.display = 'none'; o_hide.push(e); } }); }
+function I() { S(); G('/admin/dynamic.aspx?sel=4&temp=' + f.C_Template.value, function (t) { var fn = t ? '/template/html/' + t : '<%=tableclass["C_Input"] %>'; $T('inp').innerHTML = ''; if (fn) G('getinput.aspx?fn=' + encodeURIComponent(fn) + '&' + f.C_Input.value, function (h) { $T('inp').innerHTML = h; }); }); }
+function S() { if ($T('cmp').innerHTML) f.C_Compare.value = [].map.call($T('cmp').children, function (e) { return '<' + e.title + '>' + e.value + '</' + e.title + '>'; }).join(''); if ($T('inp').innerHTML) f.C_Input.value = [].filter.call($T('inp').querySelectorAll('[name]'), function (e) { return !/checkbox|radio/.test(e.type) || e.checked; }).map(function (e) { return e.name + '=' + encodeURIComponent(e.value); }).join('&'); }
+G('getcompare.aspx?cid=' + f.C_CID.value, function (t) { var m, re = /<name(\d+)>(.*?)<\/name\1>/g, c = f.C_Compare.value; while (m = re.exec(t)) { var n = m[2], i = c.indexOf('<' + n + '>'), j = c.indexOf('</' + n + '>'), e = document.createElement('input'); e.title = n; e.value = i < 0 || j < i ? '' : c.substring(i + n.length + 2, j); $T('cmp').append(n + ' ', e, ' '); } });
+T(); I();</script>
