@@ -136,6 +136,39 @@ namespace Web.Tests
         }
 
         [Fact]
+        public async Task ContentListWithoutClassListsEveryContent()
+        {
+            site = await Site.Admin();
+            var id = await NewContent(await NewClass("0", Site.Unique("ac")), Site.Unique("at"));
+            var all = await Get("contentlist.aspx");
+            Assert.Contains("共 " + Site.Sql("select count(*) from User_Content") + " 条", all);
+            Assert.Contains("contentitem.aspx?id=" + id + "\"", all);
+        }
+
+        [Fact]
+        public async Task EditorFieldsSaveCompareValuesPriceAndNumber()
+        {
+            site = await Site.Admin();
+            var cls = await NewClass("0", Site.Unique("ec"), ("C_Compare", "<name1>屏幕</name1>"));
+            var editor = await Get("contentitem.aspx?cid=" + cls);
+            foreach (var n in new[] { "C_Compare", "C_Price", "C_Number" }) Assert.Contains("name=\"" + n + "\"", editor);
+            var id = await NewContent(cls, Site.Unique("et"), ("C_Compare", "<屏幕>6寸</屏幕>"), ("C_Price", "100"), ("C_Number", "CN-@c_id@"));
+            var cmp = await site.Text($"/compare.aspx?cid={cls}&compare={id}");
+            Assert.Contains("&nbsp;6寸<", cmp);
+            Assert.Contains("&nbsp;100元<", cmp);
+            Assert.Equal($"/content.aspx?id={id}&number={id}", (await site.Get("/search.aspx?tp=5&wd=CN-" + id)).Headers.Location.ToString());
+        }
+
+        [Fact]
+        public async Task NewPagedContentPagerLinksCarryItsId()
+        {
+            site = await Site.Admin();
+            var n = Site.Unique("pg");
+            var id = await NewContent(await NewClass("0", n), n, ("C_Url", "/" + n + "/n@c_id@.html"), ("C_Content", n + " a#page#b"));
+            Assert.Contains($"/{n}/n{id}.html?page=2", await site.Text($"/{n}/n{id}.html"));
+        }
+
+        [Fact]
         public async Task ContentListAndSearchListOperate()
         {
             site = await Site.Admin();

@@ -165,7 +165,7 @@ namespace Web.Tests
             Assert.Equal("image/png", code.Content.Headers.ContentType.MediaType);
             var png = await code.Content.ReadAsByteArrayAsync();
             Assert.Equal("document.write(\"手机\\r\\n电脑\\r\\n\");", await s.Text("/operate.aspx?sel=2&fn=/template/topkeys.inc"));
-            Assert.StartsWith("document.write(\"手机", await s.Text($"/operate.aspx?sel=20&to=:{new Uri(Site.Url).Port}/template/topkeys.inc"));
+            Assert.StartsWith("document.write(\"手机", await s.Text("/operate.aspx?sel=20&to=/template/topkeys.inc"));
             var name = Site.Unique("z") + ".png";
             Directory.CreateDirectory(Site.Dir + "/upload/image");
             File.WriteAllBytes(Site.Dir + "/upload/image/" + name, png);
