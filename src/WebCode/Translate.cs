@@ -20,20 +20,8 @@ namespace WebCode
         public static void Initialize()
         {
             DataSet ds = DataSet.GetInstance();
-            Dictionary<string, string> dic = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (string s_row in ds.GetDataList("select C_Name,C_Content from Sys_Const", "@C_Name@\n@C_Content@"))
-            {
-                string[] arr = s_row.Split(new char[] { '\n' }, 2);
-                dic[arr[0].Trim()] = arr[1];
-            }
-            dic_const = dic;
-            Dictionary<string, string> temp = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (string s_row in ds.GetDataList("select T_Name,T_Content from Sys_Temp", "@T_Name@\n@T_Content@"))
-            {
-                string[] arr = s_row.Split(new char[] { '\n' }, 2);
-                temp[arr[0].Trim()] = arr[1];
-            }
-            dic_temp = temp;
+            dic_const = GetNamedTexts("select C_Name as N,C_Content as T from Sys_Const");
+            dic_temp = GetNamedTexts("select T_Name as N,T_Content as T from Sys_Temp");
             string s_code = ds.GetDataString("select C_Content from Sys_CSharp", "@C_Content@\r\n");
             CompilerParameters cp = new CompilerParameters(new string[] { "System.dll", "System.Web.dll", "System.Data.dll" });
             cp.GenerateInMemory = true;
@@ -46,6 +34,18 @@ namespace WebCode
                 }
             }
             type_csharp = cr.Errors.HasErrors ? null : cr.CompiledAssembly.GetType("CsharpFunction");
+        }
+
+        /// 名称到文本的表：常量和模板片段
+        private static Dictionary<string, string> GetNamedTexts(string s_sql)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string s_row in DataSet.GetInstance().GetDataList(s_sql, "@N@\n@T@"))
+            {
+                string[] arr = s_row.Split(new char[] { '\n' }, 2);
+                dic[arr[0].Trim()] = arr[1];
+            }
+            return dic;
         }
 
         public string TranslateAll(string s_in)
