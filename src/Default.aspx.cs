@@ -42,7 +42,9 @@ public partial class admin_Default : Base
     protected void CheckUser()
     {
         int cn = function.GetNumber(Session["UseCode"]);
-        if (cn == 1 && function.GetPara("code") != function.GetRequest(Session["CheckCode"]))
+        string s_code = function.GetRequest(Session["CheckCode"]);
+        Session.Remove("CheckCode");
+        if (cn == 1 && (s_code == "" || function.GetPara("code") != s_code))
         {
             function.RunScript("$T('spnchk').innerHTML=\"<br />校验码错误！\";$T('code').focus();top.CheckRefresh();");
         }

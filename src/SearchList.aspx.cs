@@ -66,7 +66,7 @@ public partial class admin_getcontent_search : adminBase
         StringBuilder html = new StringBuilder(8000);
         if (string.IsNullOrEmpty(s_result))
         {
-            html.Append(sm.NoFind().Replace("@key@", s_key));
+            html.Append(sm.NoFind().Replace("@key@", Server.HtmlEncode(s_key)));
         }
         else
         {
@@ -77,8 +77,9 @@ public partial class admin_getcontent_search : adminBase
                 StringBuilder right = new StringBuilder();
                 for (int i = 0; i < keyss.Count; i++)
                 {
-                    right.Append(" <a href='search.aspx?nid=" + Server.UrlEncode(s_id) + "&tp=" + i_type + "&wd=" + Server.UrlEncode(keyss[i]) + "'>" + keyss[i] + "</a>");
+                    right.Append(" <a href='search.aspx?nid=" + Server.UrlEncode(s_id) + "&tp=" + i_type + "&wd=" + Server.UrlEncode(keyss[i]) + "'>" + Server.HtmlEncode(keyss[i]) + "</a>");
                 }
+                html.Append(right.ToString());
             }
             html.Append( s_result);
             html.Append("<br />");

@@ -119,6 +119,7 @@ public partial class admin_dynamic : adminBase
             }
             out_str.Append("top.o_pageTemplate[\"" + dr.GetInt32(1) + "\"]=\"" + s_name + "\";");
         }
+        dr.Close();
         return out_str.ToString();
     }
     protected int GetMaxID(string s_sql)

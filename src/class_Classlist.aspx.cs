@@ -15,6 +15,6 @@ public partial class admin_getcontent_class : adminBase
     protected string GetClass()
     {
         return ds.GetDataString("select C_Name,C_ID from user_Class where C_ParentID=" + function.GetNumber(Para("pid")) + " order by c_order asc "
-            , " <nobr><a href='class.aspx?pid=@c_id@&tp=" + Para("tp") + "&nid=" + Para("nid") + "'>@C_Name@</a></nobr> ");
+            , " <nobr><a href='class.aspx?pid=@c_id@&tp=" + Server.UrlEncode(Para("tp")) + "&nid=" + Server.UrlEncode(Para("nid")) + "'>@C_Name@</a></nobr> ");
     }
 }

@@ -21,7 +21,7 @@ public partial class admin_class_classlist : adminBase
                     break;
                 case "move":
                     ds.ExecuteSQL("update User_class set C_ParentID=" + function.GetNumber(Para("para")) + " where c_id in (" + Regex.Replace(Para("itemid"), "[^0-9,]", "") + ")");
-                    function.RunScript("top.o_parentFrame.RefreshClass('" + Para("para") + "');");
+                    function.RunScript("top.o_parentFrame.RefreshClass('" + function.GetNumber(Para("para")) + "');");
                     break;
                 case "copy":
                     string[] s_ids = Para("itemid").Split(',');
@@ -31,10 +31,14 @@ public partial class admin_class_classlist : adminBase
                         t["C_ParentID"] = Para("para");
                         t.Add();
                     }
-                    function.RunScript("top.o_parentFrame.RefreshClass('" + Para("para") + "');");
+                    function.RunScript("top.o_parentFrame.RefreshClass('" + function.GetNumber(Para("para")) + "');");
                     break;
                 case "batch":
-                    ds.ExecuteSQL(" update user_class set " + Para("para") + " where c_id in (" + Regex.Replace(function.GetPara("itemid"), "[^0-9,]", "") + ") ");
+                    string[] s_set = Para("para").Split(new char[] { '=' }, 2);
+                    if (s_set.Length == 2 && new WebCode.Table("user_class").isField(s_set[0].Trim()))
+                    {
+                        ds.ExecuteSQL(" update user_class set " + s_set[0].Trim() + "=? where c_id in (" + Regex.Replace(function.GetPara("itemid"), "[^0-9,]", "") + ") ", s_set[1]);
+                    }
                     ScriptLocationReload();
                     break;
             }

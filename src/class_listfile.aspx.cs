@@ -18,7 +18,10 @@ public partial class admin_class_listfile : adminBase
             string[] s_files = Para("itemid").Split(',');
             for (int i = 0; i < s_files.Length; i++)
             {
-                File.Delete(Server.MapPath("/template/" + Para("dir") + "/" + s_files[i]));
+                if (function.InFolder("/template/" + Para("dir") + "/" + s_files[i], "/template/"))
+                {
+                    File.Delete(Server.MapPath("/template/" + Para("dir") + "/" + s_files[i]));
+                }
             }
         }
     }
@@ -33,7 +36,7 @@ public partial class admin_class_listfile : adminBase
                 string[] s_parts = s_files[i].Split('\\', '/');
                 string s_name = s_parts[s_parts.Length - 1];
                 html.Append("<tr><td>" + (i + 1) + "</td><td style='text-align:left;'><input onclick=\"SelectRow(this)\" type='checkbox' name='itemid' id='box_" + i
-                    + "' value='" + s_name + "'  />" + s_name + " &nbsp;<a href='file.aspx?dir=" + Para("dir") + "&fn=" + s_name + "' class='edit'>编辑</a></td></tr>");
+                    + "' value='" + s_name + "'  />" + s_name + " &nbsp;<a href='file.aspx?dir=" + Server.UrlEncode(Para("dir")) + "&fn=" + s_name + "' class='edit'>编辑</a></td></tr>");
             }
         }
         return html.ToString();

@@ -95,7 +95,7 @@ public partial class admin_class_contentitem : adminBase
                 string cimage = Para("CImage");
                 cimage = Regex.Replace(cimage, @"small_(\d*)\.jpg", "$1", RegexOptions.IgnoreCase);
                 string dirname = Server.MapPath("/upload/zoom/" + cimage + "/");
-                if (System.IO.Directory.Exists(dirname))
+                if (function.InFolder(dirname, "/upload/zoom/") && System.IO.Directory.Exists(dirname))
                 {
                     function.DeleteFiles(dirname, "*.*");
                     System.IO.Directory.Delete(dirname);
@@ -120,7 +120,7 @@ public partial class admin_class_contentitem : adminBase
                 }
 
                 string requrl = table["C_Url"].Replace("@c_id@", titnum);
-                if (table["C_Number"].IndexOf("@c_id@") > 0)
+                if (table["C_Number"].IndexOf("@c_id@") > -1)
                 {
                     table["C_Number"] = table["C_Number"].Replace("@c_id@", titnum);
                 }
@@ -187,7 +187,7 @@ public partial class admin_class_contentitem : adminBase
                 table.Update();
                 OleDbDataReader odd;
 
-                odd = ds.GetDataReader("select c_id from user_content where ','+C_Correlate+',' like ',"+ table["c_id"] + ",' or  ','+C_Product+',' like ',"+ table["c_id"] + ",'");
+                odd = ds.GetDataReader("select c_id from user_content where ','+C_Correlate+',' like '%,"+ table["c_id"] + ",%' or  ','+C_Product+',' like '%,"+ table["c_id"] + ",%'");
                 while (odd.Read())
                 {
                     Table tcorr = new Table("user_content", odd.GetInt32(0).ToString());
@@ -324,7 +324,7 @@ public partial class admin_class_contentitem : adminBase
         if (!string.IsNullOrEmpty(s_id))
         {
             string id = function.GetNumber(s_id).ToString();
-            return ds.GetDataString("select c_id,c_title as _title_40 from user_content where ','+C_Correlate+',' like ',"+id+",' or  ','+C_Product+',' like ',"+id+",'", "@c_id@,@_title_40@|");
+            return ds.GetDataString("select c_id,c_title as _title_40 from user_content where ','+C_Correlate+',' like '%,"+id+",%' or  ','+C_Product+',' like '%,"+id+",%'", "@c_id@,@_title_40@|");
         }
         else
         {

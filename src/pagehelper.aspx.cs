@@ -23,19 +23,19 @@ public partial class admin_ordinary_pagehelper : adminBase
         // "/upload/image/" is removed from the template only, so image paths in the source are
         // captured in full, and C_Image later keeps just the file name.
         string s_tpl = Para("txttemp").Replace("/upload/image/", "");
-        string s_compare=s_tpl;
+        string s_compare=Regex.Escape(s_tpl);
         List<Match> mlist = new List<Match>();
-        foreach (Match m in Regex.Matches(s_tpl, "(@(?<name>[^@]*?)@)", RegexOptions.IgnoreCase))
+        foreach (Match m in Regex.Matches(s_compare, "(@(?<name>[^@]*?)@)", RegexOptions.IgnoreCase))
         {
             mlist.Add(m);
         }
-        // Placeholders are replaced from last to first, so the Index of earlier matches still
-        // points into s_compare.
+        // Placeholders are found in the escaped template and replaced from last to first, so the
+        // Index of earlier matches still points into s_compare.
         for (var i = mlist.Count - 1; i >= 0; i--)
         {
             string s_zz = "";
             Match mclass = mlist[i];
-            char c = mclass.Index > 0 ? s_tpl[mclass.Index - 1] : ' ';
+            char c = mclass.Index > 0 ? s_compare[mclass.Index - 1] : ' ';
             // A placeholder right after a quote is an attribute value and stops at any quote; any
             // other placeholder matches lazily across lines.
             if (c == '"'|| c == '\'')
@@ -46,12 +46,12 @@ public partial class admin_ordinary_pagehelper : adminBase
             {
                 s_zz = "(?<" + mclass.Groups["name"] + ">(.|\\n)*?)";
             }
-            // Only the placeholders are swapped; the other template text goes into the pattern
-            // unescaped, so regex characters in it keep their regex meaning.
+            // Only the placeholders are swapped; the other template text stays escaped, so it
+            // matches as written.
             s_compare =   s_compare.Substring(0, mclass.Index) + s_zz + s_compare.Substring(mclass.Index + mclass.Length);
         }
-        // Every literal space may match any whitespace, even none, in the source.
-        s_compare = s_compare.Replace(" ", "\\s*");
+        // Every literal space (escaped as "\ ") may match any whitespace, even none, in the source.
+        s_compare = s_compare.Replace("\\ ", "\\s*");
         StringBuilder sid = new StringBuilder();
         string s_source = Para("txtsource");
         List<Match> mlist2 = new List<Match>();
@@ -72,9 +72,9 @@ public partial class admin_ordinary_pagehelper : adminBase
                 table["C_Title"] = "样例数据" + i;
                 table["C_OutTitle"] = "样例数据" + i;
                 table["C_Template"] = "0";
-                // The URL uses only the current second, so rows added in the same second get the
-                // same URL and MD5 unless the template supplies C_Url.
-                table["C_Url"] = "/" + DateTime.Now.Second + "/";
+                // The URL is the current time and the match index, so each row gets its own URL
+                // and MD5 unless the template supplies C_Url.
+                table["C_Url"] = "/" + DateTime.Now.Ticks + "_" + i + "/";
                 table["C_URLMd5"] = function.GetUrlMd5(table["C_Url"]);
                 table["C_CID"] = Para("cid");
                 table["C_Image"] = "";
@@ -105,7 +105,7 @@ public partial class admin_ordinary_pagehelper : adminBase
                 table["C_ParentID"] = Para("cid");
                 table["C_Order"] = "0";
                 table["C_Template"] = "0";
-                table["C_Url"] = "/" + DateTime.Now.Second + "/";
+                table["C_Url"] = "/" + DateTime.Now.Ticks + "_" + i + "/";
                 table["C_Link"] = "";
                 table["C_URLMd5"] = function.GetUrlMd5(table["C_Url"]);
                 table["C_Repeat"] = "0";

@@ -46,7 +46,7 @@ public partial class admin_email_sendemailitem : WebCode.adminBase
                 if (!string.IsNullOrEmpty(fileName))
                 {
                     Thread thread = new Thread(SendMail);
-                    thread.Name = fileName;
+                    thread.Name = Server.MapPath("/upload/file/" + fileName);
                     thread.Start();
                 }
                 ScriptReturnPage();
@@ -60,7 +60,7 @@ public partial class admin_email_sendemailitem : WebCode.adminBase
     private void SendMail()
     {
         List<string> emailList = ds.GetDataList("select E_Name from  Sys_Email where E_Status=1 ", "@E_Name@");
-        WebCode.Email.GetInstance().SendEML(emailList, Server.MapPath("/upload/file/" + Thread.CurrentThread.Name));
+        WebCode.Email.GetInstance().SendEML(emailList, Thread.CurrentThread.Name);
     
     }
 }

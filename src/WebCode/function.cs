@@ -78,6 +78,12 @@ namespace WebCode
             File.WriteAllText(s_path, s_text, Encoding.UTF8);
         }
 
+        /// 路径是否在目录 s_dir 之内
+        public static bool InFolder(string s_path, string s_dir)
+        {
+            return Path.GetFullPath(MapPath(s_path)).TrimEnd('/', '\\').StartsWith(Path.GetFullPath(MapPath(s_dir)).TrimEnd('/', '\\') + Path.DirectorySeparatorChar);
+        }
+
         public static void DeleteFiles(string s_dir, string s_pattern)
         {
             foreach (string s_file in Directory.GetFiles(MapPath(s_dir), s_pattern))

@@ -51,6 +51,7 @@ namespace Web.Tests
             Assert.DoesNotContain("CheckRefresh", t);
             t = await s.Post("/admin/default.aspx?do=login", ("user", Site.AdminName), ("password", "wrong"));
             Assert.Contains("top.CheckRefresh()", t);
+            Assert.Contains("校验码错误", await s.Post("/admin/default.aspx?do=login", ("user", Site.AdminName), ("password", Site.AdminPassword)));
             var img = await s.Get("/operate.aspx?sel=1");
             Assert.Equal("image/png", img.Content.Headers.ContentType?.MediaType);
             t = await s.Post("/admin/default.aspx?do=login", ("user", Site.AdminName), ("password", Site.AdminPassword), ("code", "x"));

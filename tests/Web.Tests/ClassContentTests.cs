@@ -109,7 +109,7 @@ namespace Web.Tests
             var file = Site.Unique("input") + ".html";
             Directory.CreateDirectory(Path.Combine(Site.Dir, "upload"));
             File.WriteAllText(Path.Combine(Site.Dir, "upload", file), "<input value=\"Para(\"x\")\"><%=GetTip(\"" + code + "\")%>");
-            Assert.Equal("<input value=\"hello\">tip" + code, (await Get("getinput.aspx?x=hello&fn=/upload/" + file)).Trim());
+            Assert.Equal("<input value=\"5&quot;屏\">tip" + code, (await Get("getinput.aspx?x=5%22屏&fn=/upload/" + file)).Trim());
         }
 
         [Fact]
@@ -118,14 +118,16 @@ namespace Web.Tests
             site = await Site.Admin();
             var cls = await NewClass("0", Site.Unique("cc"));
             var a = Site.Unique("ca");
-            var aid = await NewContent(cls, a, ("C_Content", a + " one#page#two"));
+            var aid = await NewContent(cls, a, ("C_Content", a + " one#page#two"), ("C_Correlate", "0"));
             Assert.True(Html("user_content", "/" + a + ".html") && Html("user_content", "/" + a + ".html", "_2"));
             Assert.Contains("名称“" + a + "”有重复！", await SaveContent(cls, a, ("C_Url", "/" + a + "x.html")));
             Assert.Contains("路径“/" + a + ".html”有重复！", await SaveContent(cls, a + "x", ("C_Url", "/" + a + ".html")));
             var b = Site.Unique("cb");
             Assert.Contains("top.CheckRepeat()", await SaveContent(cls, b, ("C_Content", a + " one#page#two")));
-            var bid = await NewContent(cls, b, ("C_Content", a + " one#page#two"), ("Repeat", "1"), ("C_Correlate", aid), ("CRelation", aid + ","));
-            Assert.Contains("name=\"C_Correlate\" value=\"" + bid + "\"", await Get("contentitem.aspx?id=" + aid));
+            var bid = await NewContent(cls, b, ("C_Content", a + " one#page#two"), ("Repeat", "1"), ("C_Correlate", aid + ",0"), ("CRelation", aid + ","));
+            var item = await Get("contentitem.aspx?id=" + aid);
+            Assert.Contains("name=\"C_Correlate\" value=\"" + bid + ",0\"", item);
+            Assert.Contains(bid + "," + b + "|", item);
             Assert.Contains("contentitem.aspx?id=" + aid + "\"", await Get("repeat.aspx"));
 
             var other = await NewClass("0", Site.Unique("cs"));
@@ -133,6 +135,7 @@ namespace Web.Tests
             var copy = Id(await Get("contentlist.aspx?cid=" + other), "contentitem", b + "　");
             await SaveContent(cls, b, ("OperateTable_ID", bid), ("C_Content", "new " + b));
             Assert.Contains("new " + b, await Get("contentitem.aspx?id=" + copy));
+            Assert.Equal("0", Site.Sql("select C_Correlate from User_Content where C_ID=" + aid));
         }
 
         [Fact]
@@ -149,7 +152,7 @@ namespace Web.Tests
         public async Task EditorFieldsSaveCompareValuesPriceAndNumber()
         {
             site = await Site.Admin();
-            var cls = await NewClass("0", Site.Unique("ec"), ("C_Compare", "<name1>屏幕</name1>"));
+            var cls = await NewClass("0", Site.Unique("ec"), ("C_Compare", "<name1>屏幕</name1><name2>屏幕</name2>"));
             var editor = await Get("contentitem.aspx?cid=" + cls);
             foreach (var n in new[] { "C_Compare", "C_Price", "C_Number" }) Assert.Contains("name=\"" + n + "\"", editor);
             var id = await NewContent(cls, Site.Unique("et"), ("C_Compare", "<屏幕>6寸</屏幕>"), ("C_Price", "100"), ("C_Number", "CN-@c_id@"));
@@ -157,6 +160,8 @@ namespace Web.Tests
             Assert.Contains("&nbsp;6寸<", cmp);
             Assert.Contains("&nbsp;100元<", cmp);
             Assert.Equal($"/content.aspx?id={id}&number={id}", (await site.Get("/search.aspx?tp=5&wd=CN-" + id)).Headers.Location.ToString());
+            id = await NewContent(cls, Site.Unique("eu"), ("C_Number", "@c_id@"));
+            Assert.Equal(id, Site.Sql("select C_Number from User_Content where C_ID=" + id));
         }
 
         [Fact]
@@ -213,6 +218,8 @@ namespace Web.Tests
             var typed = await site.Text("/admin/getcontent/search.aspx?wd=" + w + "&tp=0");
             Assert.Contains("box_" + a + "\"", typed);
             Assert.DoesNotContain("box_" + b + "\"", typed);
+            var none = Site.Unique("nf");
+            Assert.Contains("“<em>" + none + "&lt;" + none + "</em>”", await site.Text("/admin/getcontent/search.aspx?wd=" + none + "%3C" + none));
         }
     }
 }

@@ -20,9 +20,9 @@ namespace Web.Tests
         // Page helper import; ids in source order (the last row is inserted first).
         private static async Task<string[]> Import(Site site, params string[] titles)
         {
-            var source = string.Concat(titles.Select(t => $"<li><a href=\"/{t}.html\">{t}</a><p>{t} 正文</p></li>\n"));
+            var source = string.Concat(titles.Select(t => $"<li>?<a href=\"/{t}.html\">{t}</a><p>{t} 正文</p></li>\n"));
             var m = Regex.Match(await site.Post("/admin/ordinary/pagehelper.aspx?do=add", ("functionname", "content"), ("cid", "0"),
-                ("txttemp", "<li><a href=\"@C_Url@\">@C_Title@</a><p>@C_Content@</p></li>"), ("txtsource", source)), "导入 (\\d+) 条：([\\d,]*)");
+                ("txttemp", "<li>?<a href=\"@C_Url@\">@C_Title@</a><p>@C_Content@</p></li>"), ("txtsource", source)), "导入 (\\d+) 条：([\\d,]*)");
             Assert.Equal(titles.Length.ToString(), m.Groups[1].Value);
             return m.Groups[2].Value.Split(',').Reverse().ToArray();
         }
