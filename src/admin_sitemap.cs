@@ -49,7 +49,7 @@ public partial class admin_sitemap : WebCode.Base
 
         for (int i = 0; i < function.Ceil(cid / 500D); i++)
         {
-            string s_sql = "select max(c_update) as cupdate from User_Content where (C_Status=1 or C_Status=2) and c_id>" + (i * 500) + " and c_id<" + ((i + 1) * 500);
+            string s_sql = "select max(c_update) as cupdate from User_Content where (C_Status=1 or C_Status=2) and c_id>" + (i * 500) + " and c_id<=" + ((i + 1) * 500);
             string s_sqlDate = function.GetDate(ds.GetDataString(s_sql, "@cupdate@"));
             if (function.GetDateTime(s_sqlDate) > new DateTime(2000, 1, 1))
             {
@@ -90,7 +90,7 @@ public partial class admin_sitemap : WebCode.Base
         sb.Append(s_urlset);
         int page = function.GetNumber(Para("page"));
 
-        System.Data.OleDb.OleDbDataReader odr = ds.GetDataReader(" select c_url,c_update from user_content where (C_Status=1 or C_Status=2) and c_id>" + ((page - 1) * 500) + " and c_id<" + ((page) * 500));
+        System.Data.OleDb.OleDbDataReader odr = ds.GetDataReader(" select c_url,c_update from user_content where (C_Status=1 or C_Status=2) and c_id>" + ((page - 1) * 500) + " and c_id<=" + ((page) * 500));
         while (odr.Read())
         {
             sb.Append(UrlIndex(odr.GetString(0), function.GetDate(odr.GetString(1)), "monthly", "0.5"));

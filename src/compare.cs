@@ -186,7 +186,7 @@ public partial class compare : WebCode.contentPT
             int i_keyid = odr.GetInt32(3);
             string s_key = i_keyid.ToString();
             string s_cValue = odr.GetValue(0).ToString(); 
-            dic_data["c_id"].Add(s_key, "<th class='tleft'><a href='compare.aspx?comb=" + Para("comb") + "&cid=" + Para("cid") + "&do=remove&id=" + odr.GetInt32(3) + "'>" + lang["移除"] + "</a></th>");
+            dic_data["c_id"].Add(s_key, "<th class='tleft'><a href='compare.aspx?comb=" + Server.UrlEncode(Para("comb")) + "&cid=" + Server.UrlEncode(Para("cid")) + "&do=remove&id=" + odr.GetInt32(3) + "'>" + lang["移除"] + "</a></th>");
 
             dic_data["c_title"].Add(s_key, "<td>&nbsp;<a target='_blank' class='wtitle' href='" + odr.GetString(2) + "' >" + odr.GetString(1) + "</a></td>");
 
@@ -209,7 +209,7 @@ public partial class compare : WebCode.contentPT
                     dic_cdata = dic_data[s_cmpname];
                 }
                 //特殊字符转换
-                string s_cmpname_arrt = Regex.Replace(s_cmpname, @"(\(|\))", @"\$1");
+                string s_cmpname_arrt = Regex.Escape(s_cmpname);
                 Match m = Regex.Match(s_cValue, @"<" + s_cmpname_arrt + @">(?<name>(.|\n)*?)</" + s_cmpname_arrt + @">", RegexOptions.IgnoreCase);
                 if (m != null)
                 {
@@ -225,7 +225,7 @@ public partial class compare : WebCode.contentPT
                     }
                     s_out = "<td>&nbsp;" + s_outvalue + "</td>";
                 }
-                dic_cdata.Add(s_key, s_out);
+                dic_cdata[s_key] = s_out;
             }
         }
         odr.Close();

@@ -88,19 +88,19 @@ public partial class common_operate : contentPT {
 					rss.Append("<?xml version=\"1.0\" encoding=\"utf-8\" ?> ");
 					rss.Append("<rss version=\"2.0\">");
 					rss.Append("<channel>");
-					rss.Append("<title>" + ctype["C_Name"] + "</title>    ");
+					rss.Append("<title>" + Server.HtmlEncode(ctype["C_Name"]) + "</title>    ");
 					rss.Append("<description><![CDATA[ " + ctype["C_Description"] + " ]]></description>");
 					rss.Append("<language>zh-cn</language>");
 					rss.Append("<managingEditor>editor@mail.example</managingEditor><webMaster>editor@mail.example</webMaster>");
 					rss.Append("<ttl>180</ttl>");
-					rss.Append("<generator>" + WebName() + "</generator>");
-					rss.Append("<link>http://" + Request.Url.Host + ctype["C_Url"] + "</link>");
+					rss.Append("<generator>" + Server.HtmlEncode(WebName()) + "</generator>");
+					rss.Append("<link>http://" + Request.Url.Host + Server.HtmlEncode(ctype["C_Url"]) + "</link>");
 					OleDbDataReader odr = ds.GetDataReader(" select * from User_Content where C_CID in (" + childList + ") ");
 					while (odr.Read()) {
 						rss.Append("<item>");
-						rss.Append("<title>" + odr["C_Title"] + "</title>");
+						rss.Append("<title>" + Server.HtmlEncode(odr["C_Title"].ToString()) + "</title>");
 						rss.Append("<description><![CDATA[ " + odr["C_Summary"]+ " ]]></description>");
-						rss.Append("<link>http://" + Request.Url.Host + odr["C_Url"] + "</link>");
+						rss.Append("<link>http://" + Request.Url.Host + Server.HtmlEncode(odr["C_Url"].ToString()) + "</link>");
 						rss.Append("<guid>" + odr["C_URLMd5"] + "</guid>");
 						rss.Append("</item>");
 					}
@@ -200,6 +200,9 @@ public partial class common_operate : contentPT {
 		Session["PreviousNext"] = s_ref;
 		string s_ord = Regex.Match(s_ref, @"&ord=(?<ord>[^&]*)&?").Groups["ord"].ToString();
 		s_ord = Regex.Replace(s_ord, @"[^\w ,]", "");
+		if (s_ord == "") {
+			s_ord = "C_Update desc";
+		}
 		int i_page = WebCode.function.GetNumber(Regex.Match(s_ref, @"&page=(?<page>[^&]*)").Groups["page"].ToString());
 		if (i_page == 0) {
 			i_page = 1;
@@ -260,7 +263,7 @@ public partial class common_operate : contentPT {
 		}
 		string[] o_temp = s_ord.ToLower().Split(' ');
 		StringBuilder sb = new StringBuilder();
-		sm.ResultSort = new Lucene.Net.Search.Sort(new Lucene.Net.Search.SortField(o_temp[0], Lucene.Net.Search.SortFieldType.STRING, (o_temp[1].IndexOf("desc") > -1)));
+		sm.ResultSort = new Lucene.Net.Search.Sort(new Lucene.Net.Search.SortField(o_temp[0], Lucene.Net.Search.SortFieldType.STRING, (o_temp.Length > 1 && o_temp[1].IndexOf("desc") > -1)));
 		sm.StartSearch();
 
 		string pid = ""; string nid = ""; string did = "";

@@ -70,7 +70,7 @@ public partial class search : searchPT {
 
 	public string GetSearchList() {
 		StringBuilder sb = new StringBuilder();
-		string s_url = "/search.aspx?tp=5&wd="+Server.UrlEncode(Para("wd"))+"&ord="+Para("ord");
+		string s_url = "/search.aspx?tp=5&wd="+Server.UrlEncode(Para("wd"))+"&ord="+Server.UrlEncode(Para("ord"));
 		string s_ext = "";
 		string s_para = "";
 		for (int i = 0; i < 10; i++) {
@@ -82,15 +82,15 @@ public partial class search : searchPT {
 			}
 			if (i == 0) {
 				s_para = "";
-				sb.Append("<li "+s_li+"><a href='" + s_one + "'>" + Para("wd") + "</a><span  class='lastspan'> &gt; </span></li>");
+				sb.Append("<li "+s_li+"><a href='" + s_one + "'>" + Server.HtmlEncode(Para("wd")) + "</a><span  class='lastspan'> &gt; </span></li>");
 			}
 			else {
 				s_m = Para(Para("q" + i));
-				string s_ext_m = Regex.Match(Para("ext"), @"(?<ext>"+Para("q" + i)+@"\d+)").Groups["ext"].ToString();
+				string s_ext_m = Regex.Match(Para("ext"), @"(?<ext>"+Regex.Escape(Para("q" + i))+@"\d+)").Groups["ext"].ToString();
 				s_ext = s_ext + " " + s_ext_m;
-				s_para = s_para + "&q" + i + "=" + Para("q" + i) + "&" + Para("q" + i) + "=" + Server.UrlEncode(s_m);
+				s_para = s_para + "&q" + i + "=" + Server.UrlEncode(Para("q" + i)) + "&" + Server.UrlEncode(Para("q" + i)) + "=" + Server.UrlEncode(s_m);
 				s_one = s_one + s_para + "&ext=" + Server.UrlEncode(s_ext);
-				s_m = System.Text.RegularExpressions.Regex.Replace(s_m, @"(€|\$|£)(\d+)", "<span price=\"$2\" class=\"price\">$1$2</span>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+				s_m = System.Text.RegularExpressions.Regex.Replace(Server.HtmlEncode(s_m), @"(€|\$|£)(\d+)", "<span price=\"$2\" class=\"price\">$1$2</span>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				sb.Append("<li " + s_li + "><a href=\"" + s_one + "\">" + s_m + "</a><span class='lastspan'> &gt; </span></li>");
 			}
 			if (Para("q" + (i + 1)) == "") {
@@ -112,7 +112,7 @@ public partial class search : searchPT {
 		}
 		string[] o_temp = s_ord.ToLower().Split(' ');
 		StringBuilder sb = new StringBuilder();
-		sm.ResultSort = new Lucene.Net.Search.Sort(new Lucene.Net.Search.SortField(o_temp[0], Lucene.Net.Search.SortFieldType.STRING, (o_temp[1].IndexOf("desc") > -1)));
+		sm.ResultSort = new Lucene.Net.Search.Sort(new Lucene.Net.Search.SortField(o_temp[0], Lucene.Net.Search.SortFieldType.STRING, (o_temp.Length > 1 && o_temp[1].IndexOf("desc") > -1)));
 		String result = sm.RunSearch(i_page, i_size, i_type.ToString());
 		result = s_temp.Replace("@content@", result);
 		sb.Append(result);

@@ -153,6 +153,10 @@ namespace Web.Tests
             Assert.Contains($"/content-sitemap-{cid / 500 + 1}.xml", index);
             Assert.Contains(url + "</loc>", XDocument.Parse(await s.Text("/class-sitemap.xml")).ToString());
             Assert.Contains(url + "m.html</loc>", XDocument.Parse(await s.Text($"/content-sitemap-{cid / 500 + 1}.xml")).ToString());
+            Site.Sql($"insert into User_Content (C_ID,C_CID,C_Title,C_Url,C_Status,C_Update) select (max(C_ID)/500+1)*500,{id},'{n}k','{url}k.html',1,'2026-01-01' from User_Content");
+            var k = int.Parse(Site.Sql($"select C_ID from User_Content where C_Url='{url}k.html'")) / 500;
+            Assert.Contains($"/content-sitemap-{k}.xml", XDocument.Parse(await s.Text("/sitemap.xml")).ToString());
+            Assert.Contains(url + "k.html</loc>", XDocument.Parse(await s.Text($"/content-sitemap-{k}.xml")).ToString());
             foreach (var path in new[] { "/robots.txt", "/operate.aspx?sel=24" })
                 Assert.Contains("Disallow: /admin/\nSitemap: http://localhost/sitemap.xml", await s.Text(path));
         }
@@ -178,10 +182,10 @@ namespace Web.Tests
             var a = await Site.Admin();
             var n = Site.Unique("rss");
             var (id, url) = await AddClass(a, n);
-            await AddContent(a, id, url + "r.html", n + "条目", "x");
+            await AddContent(a, id, url + "r.html", n + "&条目", "x");
             var rss = XDocument.Parse(await s.Text("/operate.aspx?sel=21&id=" + id)).ToString();
             Assert.Contains($"<title>{n}</title>", rss);
-            Assert.Contains($"<title>{n}条目</title>", rss);
+            Assert.Contains($"<title>{n}&amp;条目</title>", rss);
         }
 
         [Fact]

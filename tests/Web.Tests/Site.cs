@@ -31,10 +31,10 @@ namespace Web.Tests
             return await (await Http.PostAsync(path, form)).Content.ReadAsStringAsync();
         }
 
-        // Reads the served site's database directly (python3's sqlite3), rows as "a|b" lines.
+        // Queries the served site's database directly (python3's sqlite3, each statement committed), rows as "a|b" lines.
         public static string Sql(string q)
         {
-            using var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", new[] { "-c", "import sqlite3,sys;[print('|'.join(map(str,r))) for r in sqlite3.connect(sys.argv[1],timeout=30).execute(sys.argv[2])]", Dir + "/data/site.db", q }) { RedirectStandardOutput = true });
+            using var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", new[] { "-c", "import sqlite3,sys;[print('|'.join(map(str,r))) for r in sqlite3.connect(sys.argv[1],timeout=30,isolation_level=None).execute(sys.argv[2])]", Dir + "/data/site.db", q }) { RedirectStandardOutput = true });
             return p.StandardOutput.ReadToEnd().Trim();
         }
 
