@@ -34,11 +34,7 @@ public partial class admin_class_classlist : adminBase
                     function.RunScript("top.o_parentFrame.RefreshClass('" + function.GetNumber(Para("para")) + "');");
                     break;
                 case "batch":
-                    string[] s_set = Para("para").Split(new char[] { '=' }, 2);
-                    if (s_set.Length == 2 && new WebCode.Table("user_class").isField(s_set[0].Trim()))
-                    {
-                        ds.ExecuteSQL(" update user_class set " + s_set[0].Trim() + "=? where c_id in (" + Regex.Replace(function.GetPara("itemid"), "[^0-9,]", "") + ") ", s_set[1]);
-                    }
+                    ds.UpdateData("user_class", Para("para"), Regex.Replace(function.GetPara("itemid"), "[^0-9,]", ""));
                     ScriptLocationReload();
                     break;
             }

@@ -18,11 +18,7 @@ public partial class admin_class_contentlist : WebCode.adminBase
                     break;
 		        case "batch":
                     //批处理
-                    string[] s_set = Para("para").Split(new char[] { '=' }, 2);
-                    if (s_set.Length == 2 && new Table("user_content").isField(s_set[0].Trim()))
-                    {
-                        ds.ExecuteSQL(" update user_content set " + s_set[0].Trim() + "=? where c_id in (" + GetIdList(function.GetPara("itemid")) + ") ", s_set[1]);
-                    }
+                    ds.UpdateData("user_content", Para("para"), GetIdList(function.GetPara("itemid")));
                     ScriptLocationReload();
                     break;
                 case "list":

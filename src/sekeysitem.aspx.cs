@@ -100,14 +100,15 @@ public partial class admin_search_sekeysitem : adminBase, System.Web.SessionStat
 	{
 		string mc =ts.TranslateAll( "@@Csharp.ShowVisitedStop('"+s_stop+"')@@");
 			// The sign is dropped, so "-3" and "3" look up the same row. A value of 0 or a
-			// non-number, or an id with no row, skips the lookup.
+			// non-number skips the lookup.
 			int stopId = Math.Abs(function.GetNumber(s_stop));
-			if(stopId>0 && ds.IsExist(" select S_ID from Sys_VisitedStop where S_ID=?", stopId)){
+			if(stopId>0){
 				string ss = ds.GetDataString(" select S_Pattern,S_Class from Sys_VisitedStop where S_ID="+stopId,"@S_Class@ | @S_Pattern@ ");
 				// arr[0] is S_Class and arr[1] is S_Pattern, because of the template order in the
-				// query above.
+				// query above. An id with no row gives one element and adds nothing.
 				string[] arr=ss.Split('|');
-				mc=mc+ts.TranslateAll("@@Csharp.GetSelectValue('"+arr[0]+"','##Const.NoClickClass()##')@@")+" "+arr[1];										
+				if(arr.Length>1)
+					mc=mc+ts.TranslateAll("@@Csharp.GetSelectValue('"+arr[0]+"','##Const.NoClickClass()##')@@")+" "+arr[1];										
 			}
 		// Single quotes become double quotes so the text can sit inside a single-quoted value.
 		return mc.Replace("'","\"");

@@ -112,6 +112,16 @@ namespace WebCode
             }
         }
 
+        /// 批量设置：s_set 为“列=值”，列须是表的字段，值作参数
+        public void UpdateData(string s_table, string s_set, string s_ids)
+        {
+            string[] arr = s_set.Split(new char[] { '=' }, 2);
+            if (arr.Length == 2 && new Table(s_table).isField(arr[0].Trim()))
+            {
+                ExecuteSQL("update " + s_table + " set " + arr[0].Trim() + "=? where c_id in (" + s_ids + ")", arr[1]);
+            }
+        }
+
         public Dictionary<string, string> FormToData()
         {
             Dictionary<string, string> data = new Dictionary<string, string>();
