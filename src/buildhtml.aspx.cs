@@ -42,8 +42,8 @@ public partial class admin_ordinary_buildhtml : adminBase
     }
     protected string BuildTableUrl(string s_name)
     {
-        int i = 0;
-        int count = 0;
+        int maxid = 0;
+        int minid = 0;
         int range = function.GetNumber(Para("range"));
         int startid = 0;
         int endid = 0;
@@ -52,20 +52,20 @@ public partial class admin_ordinary_buildhtml : adminBase
         // end given.
         if (Para("rad" + s_name) != "0")
         {
-            i = GetCount(0, s_name);
-            count = GetCount(1, s_name);
+            maxid = GetMaxMinId(0, s_name);
+            minid = GetMaxMinId(1, s_name);
             if (Para("rad" + s_name) == "1")
             {
-                // GetCount(1) is the smallest id and GetCount(0) the largest, so the batches go
+                // GetMaxMinId(1) is the smallest id and GetMaxMinId(0) the largest, so the batches go
                 // upward.
-                startid = count;
-                endid = i;
+                startid = minid;
+                endid = maxid;
             }
             else
             {
                 if (Para(s_name + "start") == "")
                 {
-                    startid = count;
+                    startid = minid;
                 }
                 else
                 {
@@ -73,14 +73,14 @@ public partial class admin_ordinary_buildhtml : adminBase
                 }
                 if (Para(s_name + "end") == "")
                 {
-                    endid = i;
+                    endid = maxid;
                 }
                 else
                 {
                     endid = function.GetNumber(Para(s_name + "end"));
-                    if (endid > i)
+                    if (endid > maxid)
                     {
-                        endid = i;
+                        endid = maxid;
                     }
                 }
             }
@@ -223,7 +223,7 @@ public partial class admin_ordinary_buildhtml : adminBase
     }
 
     
-    protected int GetCount(int i_sel,string s_name)
+    protected int GetMaxMinId(int i_sel,string s_name)
     {
         string s_sql = "";
         if (i_sel == 0)
@@ -244,19 +244,18 @@ public partial class admin_ordinary_buildhtml : adminBase
         int i_count = 0;
         int i_start = 0;
         int i_end = 0;
-        // The names are swapped: i_min holds the largest id and i_max the smallest.
-        int i_min = GetCount(0, s_name);
-        int i_max = GetCount(1, s_name);
+        int i_max = GetMaxMinId(0, s_name);
+        int i_min = GetMaxMinId(1, s_name);
         if (Para("rad" + s_name) == "1")
         {
-            i_start = i_max;
-            i_end = i_min ;
+            i_start = i_min;
+            i_end = i_max ;
         }
         else
         {
             if (Para(s_name + "start") == "")
             {
-                i_start = i_max;
+                i_start = i_min;
             }
             else
             {
@@ -264,15 +263,15 @@ public partial class admin_ordinary_buildhtml : adminBase
             }
             if (Para(s_name + "end") == "")
             {
-                i_end = i_min;
+                i_end = i_max;
             }
             else
             {
                 i_end = function.GetNumber(Para(s_name + "end"));
                 // The end is capped at the largest id.
-                if (i_end > i_min)
+                if (i_end > i_max)
                 {
-                    i_end = i_min;
+                    i_end = i_max;
                 }
             }
         }

@@ -36,13 +36,13 @@ public partial class admin_class_contentitem : adminBase
                 HaveLink("0", Para("C_Link"), Para("C_Url"), Para("C_Title"));
             }
             #region 保存内容
-            string titnum = Para("OperateTable_ID");
+            string s_id = Para("OperateTable_ID");
             string Repeatswitch = Para("Repeat");
             #region 预处理
             Dictionary<string, string> tab = new Dictionary<string, string>();
             tab = ds.FormToData();
             tab["c_content"] = GetContent(tab["c_content"]);//替换文本
-            string repmd5 = uc.GetRepeatMd5(titnum, tab["c_content"]);   //生成md5比较码
+            string repmd5 = uc.GetRepeatMd5(s_id, tab["c_content"]);   //生成md5比较码
             // 检查是否需要入库
             if (Encrypt.GetInstance().DeleteContent())
             {
@@ -50,7 +50,7 @@ public partial class admin_class_contentitem : adminBase
             }
 
             //检查数字编号是否有重复
-            int sync = function.GetNumber(titnum);
+            int sync = function.GetNumber(s_id);
             string syncdo = "";
             if (sync > 0)
             {
@@ -63,7 +63,7 @@ public partial class admin_class_contentitem : adminBase
             }
             #endregion
             //检查路径是否重复
-            if (ds.IsExist(" select c_id from User_Content where C_URLMd5='" + function.GetUrlMd5(Para("C_Url")) + "' and c_id<>" + function.GetNumber(titnum)))
+            if (ds.IsExist(" select c_id from User_Content where C_URLMd5='" + function.GetUrlMd5(Para("C_Url")) + "' and c_id<>" + function.GetNumber(s_id)))
             {
                 function.Alert("路径“" + Para("C_Url") + "”有重复！");
                 Response.End();
@@ -73,7 +73,7 @@ public partial class admin_class_contentitem : adminBase
             if (Para("C_Repeat") != "1")
             {
                 //检查重码(如果资料不是全局唯一则检查重码)
-                if (Repeatswitch == "0" && uc.IsRepeatMd5(titnum, repmd5))
+                if (Repeatswitch == "0" && uc.IsRepeatMd5(s_id, repmd5))
                 {
                     function.RunScript("top.CheckRepeat()");
                     Response.End();
@@ -104,25 +104,25 @@ public partial class admin_class_contentitem : adminBase
             if (ds.SaveData(tab))
             {
                 #region 处理更新数据库
-                if (string.IsNullOrEmpty(titnum))
+                if (string.IsNullOrEmpty(s_id))
                 {
                     table = new Table("User_Content");
-                    titnum = table.MaxId();
+                    s_id = table.MaxId();
                     AddMustDo(4);
                     sal.AddLog("1", "增加内容“" + Para("C_Title") + "”。");
                 }
                 else
                 {
                     //更新
-                    table = new Table("User_Content", titnum);
+                    table = new Table("User_Content", s_id);
                     AddMustDo(1);
                     sal.AddLog("3", "修改内容“" + Para("C_Title") + "”。");
                 }
 
-                string requrl = table["C_Url"].Replace("@c_id@", titnum);
+                string requrl = table["C_Url"].Replace("@c_id@", s_id);
                 if (table["C_Number"].IndexOf("@c_id@") > -1)
                 {
-                    table["C_Number"] = table["C_Number"].Replace("@c_id@", titnum);
+                    table["C_Number"] = table["C_Number"].Replace("@c_id@", s_id);
                 }
                 if (table["c_content"].Length == 1)
                 {
@@ -139,7 +139,7 @@ public partial class admin_class_contentitem : adminBase
                 }
                 if (Repeatswitch == "1")
                 {
-                    uc.OperateRepeat(titnum, repmd5);
+                    uc.OperateRepeat(s_id, repmd5);
                 }
                 else if (Repeatswitch == "2")
                 {
@@ -177,7 +177,7 @@ public partial class admin_class_contentitem : adminBase
                     {
                         requpdate = writepath;
                     }
-                    cache.GetPageLocal(writepath, "http://" + Request.Url.Host + ":" + HttpContext.Current.Request.Url.Port + "/content.aspx?id=" + titnum + "&page=" + (m + 1) + "&timer=" + Now());
+                    cache.GetPageLocal(writepath, "http://" + Request.Url.Host + ":" + HttpContext.Current.Request.Url.Port + "/content.aspx?id=" + s_id + "&page=" + (m + 1) + "&timer=" + Now());
                 }
                 //关键词密度
                 table["C_Density"] = cache.GetKeyDensity(requpdate, table["C_Tags"].Replace("\"", ""));

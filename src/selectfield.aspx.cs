@@ -9,7 +9,7 @@ public partial class admin_manage_selectfield : WebCode.adminBase
     /// Builds checkbox rows for the fields of template Para("tid") whose F_Type is not 0,
     /// optionally restricted to the s_in ids and excluding the s_notin ids.
     /// </summary>
-    protected string GetFileList(string s_in, string s_notin)
+    protected string GetFieldList(string s_in, string s_notin)
     {
         string s_where = "";
         if (!string.IsNullOrEmpty(s_in))

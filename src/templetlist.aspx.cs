@@ -17,21 +17,21 @@ public partial class admin_manage_templetlist : adminBase
             // After the form handler saves, the template is updated once for each id in the comma
             // list.
             Server.Execute("/admin/formdo.aspx", true);
-            contentPT bllc = new contentPT();
+            contentPT cpt = new contentPT();
             string s_itemid = Para("itemid");
 
             string[] arr = s_itemid.Split(',');
             for (int i = 0; i < arr.Length; i++)
             {
 
-                bllc.TemplateModify(1, arr[i], Para("type"), "");
+                cpt.TemplateModify(1, arr[i], Para("type"), "");
             }
             Response.End();
         }
-        string table = Para("type");
-        if (!string.IsNullOrEmpty(table))
+        string s_type = Para("type");
+        if (!string.IsNullOrEmpty(s_type))
         {
-            int i_type = function.GetNumber(table);
+            int i_type = function.GetNumber(s_type);
             // Shows type n and type "1n" together; with type 3 the filter becomes T_Type in
             // (3,13).
             PageContent.Where = " T_Type in (" + i_type + ",1" + i_type + ")";
