@@ -14,18 +14,18 @@ public partial class admin_manage_adminloglist : adminBase
     }
     protected string GetSearchWhere()
     {
-       System.Text.StringBuilder str1=new System.Text.StringBuilder() ;
-        str1.Append(" 1=1 ");
+       System.Text.StringBuilder sb=new System.Text.StringBuilder() ;
+        sb.Append(" 1=1 ");
         if (Para("content") != "")
         {
-            str1.Append(" and L_Content like  '%" + function.GetSafeString(Para("content").Trim()) + "%'");
+            sb.Append(" and L_Content like  '%" + function.GetSafeString(Para("content").Trim()) + "%'");
         }
 
         // "-1" means all log codes; any other value, even an empty one, is turned into a number
         // and filtered on.
         if (Para("type") != "-1")
         {
-            str1.Append(" and L_Code = " + function.GetNumber(Para("type")) + "");
+            sb.Append(" and L_Code = " + function.GetNumber(Para("type")) + "");
         }
 
 
@@ -38,16 +38,16 @@ public partial class admin_manage_adminloglist : adminBase
             {
                 // The dates are written with the invariant culture inside # delimiters, and the
                 // range runs to 23:59:00 of the end day.
-                str1.Append(" and L_Time > #" + d_from.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 0:00# and L_Time <#" + d_to.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 23:59:00# ");
+                sb.Append(" and L_Time > #" + d_from.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 0:00# and L_Time <#" + d_to.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 23:59:00# ");
             }
         }
 
         if (function.GetNumber(Para("admin")) > 0)
         {
-            str1.Append(" and L_AID =" + function.GetNumber(Para("admin")) + "");
+            sb.Append(" and L_AID =" + function.GetNumber(Para("admin")) + "");
         }
 
-        return str1.ToString();
+        return sb.ToString();
     }
 
 }

@@ -209,8 +209,8 @@ public partial class compare : WebCode.contentPT
                     dic_cdata = dic_data[s_cmpname];
                 }
                 //特殊字符转换
-                string s_cmpname_arrt = Regex.Escape(s_cmpname);
-                Match m = Regex.Match(s_cValue, @"<" + s_cmpname_arrt + @">(?<name>(.|\n)*?)</" + s_cmpname_arrt + @">", RegexOptions.IgnoreCase);
+                string s_cmpname_escaped = Regex.Escape(s_cmpname);
+                Match m = Regex.Match(s_cValue, @"<" + s_cmpname_escaped + @">(?<name>(.|\n)*?)</" + s_cmpname_escaped + @">", RegexOptions.IgnoreCase);
                 if (m != null)
                 {
                     string s_link = "";

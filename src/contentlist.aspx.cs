@@ -45,28 +45,28 @@ public partial class admin_class_contentlist : WebCode.adminBase
                     {
                         cpath = cpath + "/";
                     }
-                    System.Data.OleDb.OleDbDataReader ODDR = ds.GetDataReader("select * from User_Content where c_id in (" + GetIdList(Para("itemid"))+")");
-                    while (ODDR.Read())
+                    System.Data.OleDb.OleDbDataReader odr = ds.GetDataReader("select * from User_Content where c_id in (" + GetIdList(Para("itemid"))+")");
+                    while (odr.Read())
                     {
                         //写入数据库
                         Table stable = new Table("User_Content");
-                        for (int i = 0; i < ODDR.FieldCount; i++)
+                        for (int i = 0; i < odr.FieldCount; i++)
                         {
-                            stable[ODDR.GetName(i)] = ODDR.GetValue(i).ToString();
+                            stable[odr.GetName(i)] = odr.GetValue(i).ToString();
                         }
                         stable["C_Title"] = stable["C_Title"] + "　";
                         stable["C_CID"] = Para("para");
                         stable["C_Repeat"] = "1";
                         if (Para("sync") == "1")
                         {
-                            stable["C_Sync"] = ODDR["c_id"].ToString();
+                            stable["C_Sync"] = odr["c_id"].ToString();
                         }
                         else
                         {
                             stable["C_Sync"] = "0";
                         }
                         string curl = "";
-                        string[] stext = ODDR["c_url"].ToString().Split("/".ToCharArray());
+                        string[] stext = odr["c_url"].ToString().Split("/".ToCharArray());
                         string filename = stext[stext.Length - 1];
                         if (string.IsNullOrEmpty(filename))
                         {
@@ -83,7 +83,7 @@ public partial class admin_class_contentlist : WebCode.adminBase
                         stable.Update();
                         cache.GetPageLocal(cache.Get404Path("user_content", stable["C_URLMd5"]), "http://" + Request.Url.Host + ":" + Request.Url.Port + "/content.aspx?id=" + stable["C_ID"] + "&timer=" + Now());
                     }
-                    ODDR.Close();
+                    odr.Close();
                     ScriptLocationReload();
                     break;
             }

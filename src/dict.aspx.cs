@@ -13,15 +13,14 @@ public partial class admin_spider_dict : WebCode.adminBase
         if (Para("formdo") == "item")
         {
             function.WriteText("/data/sDict_other.inc", Para("text"));
-            Segment _segment = new Segment();
-            _segment.AddNewDict();
+            Segment seg = new Segment();
+            seg.AddNewDict();
             function.Alert("保存完成！");
         }
     }
 
     protected string GetText()
     {
-        string _sc = function.ReadText("/data/sDict_other.inc");
-        return _sc;
+        return function.ReadText("/data/sDict_other.inc");
     }
 }

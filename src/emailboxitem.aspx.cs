@@ -14,18 +14,18 @@ public partial class admin_email_emailboxitem : WebCode.adminBase
 
     protected string GetEmailFile(string s_file)
     {
-        string _sc = "";
+        string s_html = "";
         if (!String.IsNullOrEmpty(s_file))
         {
-            System.Text.StringBuilder _sb = new System.Text.StringBuilder();
-            string[] _ss = s_file.Split(',');
-            for (int i = 0; i < _ss.Length; i++)
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            string[] arr_file = s_file.Split(',');
+            for (int i = 0; i < arr_file.Length; i++)
             {
-                _sb.Append("<a target=\"_blank\" href=\"" + HttpUtility.HtmlAttributeEncode("/upload/email/" + _ss[i]) + "\">" + HttpUtility.HtmlEncode(_ss[i]) + "</a><br />");
+                sb.Append("<a target=\"_blank\" href=\"" + HttpUtility.HtmlAttributeEncode("/upload/email/" + arr_file[i]) + "\">" + HttpUtility.HtmlEncode(arr_file[i]) + "</a><br />");
             }
-            _sc = _sb.ToString();
+            s_html = sb.ToString();
         }
-        return _sc;
+        return s_html;
 
     }
 }

@@ -17,8 +17,8 @@ public partial class admin_search_fasttiplist : WebCode.adminBase
             }
             else
             {
-                string _ids = string.Join(",", (Para("itemid") ?? "").Split(',').Select(_s => WebCode.function.GetNumber(_s.Trim()).ToString()));
-                ds.ExecuteSQL(" update Sys_FastResult set F_Deleted=1 where F_ID in (" + _ids + ") ");
+                string s_ids = string.Join(",", (Para("itemid") ?? "").Split(',').Select(s => WebCode.function.GetNumber(s.Trim()).ToString()));
+                ds.ExecuteSQL(" update Sys_FastResult set F_Deleted=1 where F_ID in (" + s_ids + ") ");
                 ScriptLocationReload();
             }
             WebCode.SysFastResult.GetInstance().Initialize();

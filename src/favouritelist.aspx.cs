@@ -13,12 +13,12 @@ public partial class admin_search_favouritelist : WebCode.adminBase
 
     protected string GetWhere()
     {
-        string _s = " 1=1 ";
+        string s_where = " 1=1 ";
         if (!string.IsNullOrEmpty(Para("class")))
         {
-            _s = _s + " and F_Class=" + WebCode.function.GetNumber(Para("class"));
+            s_where = s_where + " and F_Class=" + WebCode.function.GetNumber(Para("class"));
         }
 
-        return _s;
+        return s_where;
     }
 }

@@ -20,10 +20,10 @@ public partial class admin_search_manualresultitem : WebCode.adminBase
         }
         else
         {
-            string _id = WebCode.function.GetPara("id");
-            if (_id != "")
+            string s_id = WebCode.function.GetPara("id");
+            if (s_id != "")
             {
-                table = new WebCode.Table("Sys_CustomRusult", _id);
+                table = new WebCode.Table("Sys_CustomRusult", s_id);
             }
             else
             {
@@ -38,66 +38,66 @@ public partial class admin_search_manualresultitem : WebCode.adminBase
         {
             return "";
         }
-        string _id = table["C_IDList"];
-        if (_id == "")
+        string s_idlist = table["C_IDList"];
+        if (s_idlist == "")
         { 
             return "";
         }
-        StringBuilder _sbr = new StringBuilder();
-        Dictionary<string, CustomData> _cds = new Dictionary<string, CustomData>();
-        Dictionary<string, string> _fv = new Dictionary<string, string>();
-        List<CustomTemp> _cs = new List<CustomTemp>();
-        foreach (string _s in _id.Split(','))
+        StringBuilder sb = new StringBuilder();
+        Dictionary<string, CustomData> dic_data = new Dictionary<string, CustomData>();
+        Dictionary<string, string> dic_name = new Dictionary<string, string>();
+        List<CustomTemp> lst_item = new List<CustomTemp>();
+        foreach (string s_item in s_idlist.Split(','))
         {
-            Match _match = Regex.Match(_s, @"(?<table>\d+)_(?<id>\d+)#(?<type>\d+)");
-            string _t = _match.Groups["table"].Value;
-            string _i = _match.Groups["id"].Value;
-            CustomTemp _ct = new CustomTemp();
-            CustomData _dt = null;
-            _ct.s_id = _t + "_" + _i;
-            _ct.i_type = WebCode.function.GetNumber(_match.Groups["type"]);
-            _cs.Add(_ct);
-            if (_cds.ContainsKey(_t))
+            Match m = Regex.Match(s_item, @"(?<table>\d+)_(?<id>\d+)#(?<type>\d+)");
+            string s_table = m.Groups["table"].Value;
+            string s_rowid = m.Groups["id"].Value;
+            CustomTemp ct = new CustomTemp();
+            CustomData cd = null;
+            ct.s_id = s_table + "_" + s_rowid;
+            ct.i_type = WebCode.function.GetNumber(m.Groups["type"]);
+            lst_item.Add(ct);
+            if (dic_data.ContainsKey(s_table))
             {
-                _dt = _cds[_t];
+                cd = dic_data[s_table];
             }
             else
             {
-                _dt = new CustomData();
-                _dt.TableID = _t;
-                _cds.Add(_t, _dt);
-                _dt.IdList = "0";
+                cd = new CustomData();
+                cd.TableID = s_table;
+                dic_data.Add(s_table, cd);
+                cd.IdList = "0";
             
             }
-            _dt.IdList += "," + _i;
+            cd.IdList += "," + s_rowid;
         }
-        foreach (KeyValuePair<string, CustomData> _c in _cds)
+        foreach (KeyValuePair<string, CustomData> kvp in dic_data)
         {
-            WebCode.Table _t = new WebCode.Table(WebCode.function.GetNumber(_c.Value.TableID));
-            System.Data.OleDb.OleDbDataReader _d = ds.GetDataReader(" select "+_t.IdField.Name+","+_t.NameField.Name+" from "+_t.Name+" where "+_t.IdField.Name+" in ("+_c.Value.IdList+")");
-            while (_d.Read())
+            WebCode.Table t = new WebCode.Table(WebCode.function.GetNumber(kvp.Value.TableID));
+            System.Data.OleDb.OleDbDataReader odr = ds.GetDataReader(" select "+t.IdField.Name+","+t.NameField.Name+" from "+t.Name+" where "+t.IdField.Name+" in ("+kvp.Value.IdList+")");
+            while (odr.Read())
             {
-                string _n = _d.GetValue(1).ToString();
-                _n = _n.Replace("|", " ");
-                _n = _n.Replace(",", " ");
-                _fv.Add(_c.Value.TableID + "_" + _d.GetValue(0).ToString(), _n);
+                string s_name = odr.GetValue(1).ToString();
+                s_name = s_name.Replace("|", " ");
+                s_name = s_name.Replace(",", " ");
+                dic_name.Add(kvp.Value.TableID + "_" + odr.GetValue(0).ToString(), s_name);
             }
-            _d.Close();
+            odr.Close();
         }
 
 
-        for (int i = 0; i < _cs.Count; i++)
+        for (int i = 0; i < lst_item.Count; i++)
         {
-            CustomTemp _ct = _cs[i];
-            string _value = "";
-            if (_fv.ContainsKey(_ct.s_id))
+            CustomTemp ct = lst_item[i];
+            string s_value = "";
+            if (dic_name.ContainsKey(ct.s_id))
             {
-                _value = _ct.s_id + "#" + _ct.i_type + "," + (_ct.i_type == 0 ? "资讯" : "产品") + " " + _fv[_ct.s_id] + "|";
-                _sbr.Append(_value);
+                s_value = ct.s_id + "#" + ct.i_type + "," + (ct.i_type == 0 ? "资讯" : "产品") + " " + dic_name[ct.s_id] + "|";
+                sb.Append(s_value);
             }
         }
 
-        return _sbr.ToString();
+        return sb.ToString();
     }
 }
 

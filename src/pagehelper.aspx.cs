@@ -33,22 +33,22 @@ public partial class admin_ordinary_pagehelper : adminBase
         // Index of earlier matches still points into s_compare.
         for (var i = mlist.Count - 1; i >= 0; i--)
         {
-            string s_zz = "";
-            Match mclass = mlist[i];
-            char c = mclass.Index > 0 ? s_compare[mclass.Index - 1] : ' ';
+            string s_group = "";
+            Match mname = mlist[i];
+            char c = mname.Index > 0 ? s_compare[mname.Index - 1] : ' ';
             // A placeholder right after a quote is an attribute value and stops at any quote; any
             // other placeholder matches lazily across lines.
             if (c == '"'|| c == '\'')
             {
-                s_zz = "(?<" + mclass.Groups["name"] + ">[^'\"]*?)";
+                s_group = "(?<" + mname.Groups["name"] + ">[^'\"]*?)";
             }
             else
             {
-                s_zz = "(?<" + mclass.Groups["name"] + ">(.|\\n)*?)";
+                s_group = "(?<" + mname.Groups["name"] + ">(.|\\n)*?)";
             }
             // Only the placeholders are swapped; the other template text stays escaped, so it
             // matches as written.
-            s_compare =   s_compare.Substring(0, mclass.Index) + s_zz + s_compare.Substring(mclass.Index + mclass.Length);
+            s_compare =   s_compare.Substring(0, mname.Index) + s_group + s_compare.Substring(mname.Index + mname.Length);
         }
         // Every literal space (escaped as "\ ") may match any whitespace, even none, in the source.
         s_compare = s_compare.Replace("\\ ", "\\s*");
@@ -63,7 +63,7 @@ public partial class admin_ordinary_pagehelper : adminBase
         // listed in reverse order of the source.
         for (var i = mlist2.Count - 1; i >= 0; i--)
         {
-            Match mclass = mlist2[i];
+            Match mrow = mlist2[i];
             table = new WebCode.Table(s_tablename);
             if (s_tablename == "user_content")
             {
@@ -117,12 +117,12 @@ public partial class admin_ordinary_pagehelper : adminBase
 
             for (int j = 0; j < mlist.Count; j++)
             {
-                Match mad = mlist[j];
-                string s_name = mad.Groups["name"].Value;
+                Match mname = mlist[j];
+                string s_name = mname.Groups["name"].Value;
                 // Placeholders that are not columns of the table are matched but never stored.
                 if (table.isField(s_name))
                 {
-                    table[s_name] = mclass.Groups[s_name].Value;
+                    table[s_name] = mrow.Groups[s_name].Value;
                     switch (s_name.ToLower())
                     {
                         case "c_url":
@@ -132,7 +132,7 @@ public partial class admin_ordinary_pagehelper : adminBase
                             break;
                         case "c_image":
                             {
-                                string[] arr_img = mclass.Groups[s_name].Value.Replace("\\", "/").Split('/');
+                                string[] arr_img = mrow.Groups[s_name].Value.Replace("\\", "/").Split('/');
                                 // Keeps only the file name; "a\\b\\c.jpg" becomes "c.jpg".
                                 table[s_name] = arr_img[arr_img.Length - 1];
                                 break;

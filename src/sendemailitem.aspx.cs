@@ -32,16 +32,16 @@ public partial class admin_email_sendemailitem : WebCode.adminBase
 
             }
 
-            Dictionary<string, string> _fv = new Dictionary<string, string>();
-            _fv = ds.FormToData();
+            Dictionary<string, string> data = new Dictionary<string, string>();
+            data = ds.FormToData();
 
             if (!string.IsNullOrEmpty(fileName))
             {
-                _fv["s_eml"] = fileName;
-                _fv["s_date"] = Now();
+                data["s_eml"] = fileName;
+                data["s_date"] = Now();
             }
 
-            if (ds.SaveData(_fv))
+            if (ds.SaveData(data))
             {
                 if (!string.IsNullOrEmpty(fileName))
                 {

@@ -14,13 +14,13 @@ public partial class admin_tip : WebCode.adminBase
     protected string CheckMustDo()
     {
         
-        string _sc = "";
+        string s_html = "";
         if (ConfigurationManager.AppSettings["MustDo"] == "1")
         {
-            _sc = "内容得分：得分 <b id='bscore'>" + ds.GetDataString("select D_Content from sys_data where D_Type='MustDo'", "@D_Content@") + "</b> 分。<img src='/admin/images/help.gif' onmouseover='ShowSelectTip(this,1)' />";
+            s_html = "内容得分：得分 <b id='bscore'>" + ds.GetDataString("select D_Content from sys_data where D_Type='MustDo'", "@D_Content@") + "</b> 分。<img src='/admin/images/help.gif' onmouseover='ShowSelectTip(this,1)' />";
         }
 
-        return _sc;
+        return s_html;
     }
 
     protected bool IsFree()

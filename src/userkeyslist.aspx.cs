@@ -13,13 +13,13 @@ public partial class admin_search_userkeyslist : WebCode.adminBase
         {
             if (!ds.IsExist("select F_Key from Sys_FastResult where F_Key='" + WebCode.function.GetSafeString(Para("Key")) +"'"))
             {
-                WebCode.SearchManager _sm = new WebCode.SearchManager();
-                int _c = _sm.GetSearchCount(Para("Key"), "5");
+                WebCode.SearchManager sm = new WebCode.SearchManager();
+                int i_count = sm.GetSearchCount(Para("Key"), "5");
                 table = new WebCode.Table("Sys_FastResult");
                 table["F_Key"] = Para("Key");
                 table["F_Deleted"] = "0";
                 table["F_Order"] = "50";
-                table["F_Count"] = _c.ToString();
+                table["F_Count"] = i_count.ToString();
                 table.Add();
                 WebCode.SysFastResult.GetInstance().Initialize();
                 ScriptLocationReload();
@@ -33,38 +33,38 @@ public partial class admin_search_userkeyslist : WebCode.adminBase
     }
     protected string GetWhere()
     {
-        int _t = WebCode.function.GetNumber(this.Para("rang"));
-        string _w = "";
-        switch (_t)
+        int i_rang = WebCode.function.GetNumber(this.Para("rang"));
+        string s_where = "";
+        switch (i_rang)
         {
             case 0:
-                _w = " k_time<'" + Now() + "' and k_time>'" + DateTime.Now.ToString("yyyy-MM-dd") + "'";
+                s_where = " k_time<'" + Now() + "' and k_time>'" + DateTime.Now.ToString("yyyy-MM-dd") + "'";
                 break;
             case 1:
-                _w = " k_time<'" + DateTime.Now.ToString("yyyy-MM-dd") + "' and k_time>'" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "'";
+                s_where = " k_time<'" + DateTime.Now.ToString("yyyy-MM-dd") + "' and k_time>'" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "'";
                 break;
             case 2:
-                _w = " k_time>'" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd") + "'";
+                s_where = " k_time>'" + DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd") + "'";
                 break;
             case 3:
-                _w = " k_time>'" + DateTime.Now.ToString("yyyy-MM-01") + "'";
+                s_where = " k_time>'" + DateTime.Now.ToString("yyyy-MM-01") + "'";
                 break;
             case 4:
-                _w = " k_time<'" + DateTime.Now.ToString("yyyy-MM-01") + "' and k_time>'" + DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01") + "' ";
+                s_where = " k_time<'" + DateTime.Now.ToString("yyyy-MM-01") + "' and k_time>'" + DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01") + "' ";
                 break;
             case 5:
-                DateTime _d1 = Convert.ToDateTime(WebCode.function.GetDate(this.Para("date")));
-                _w = " k_time<'" + _d1.AddDays(1).ToString("yyyy-MM-dd") + "' and k_time>'" + _d1.ToString("yyyy-MM-dd")+ "' ";
+                DateTime d_date = Convert.ToDateTime(WebCode.function.GetDate(this.Para("date")));
+                s_where = " k_time<'" + d_date.AddDays(1).ToString("yyyy-MM-dd") + "' and k_time>'" + d_date.ToString("yyyy-MM-dd")+ "' ";
                 break;
             case 6:
-                DateTime _d2 = Convert.ToDateTime(WebCode.function.GetDate(this.Para("from")));
-                DateTime _d3 = Convert.ToDateTime(WebCode.function.GetDate(this.Para("to")));
-                _w = " k_time<'" + _d3.AddDays(1).ToString("yyyy-MM-dd") + "' and k_time>'" + _d2.ToString("yyyy-MM-dd")+ "' ";
+                DateTime d_from = Convert.ToDateTime(WebCode.function.GetDate(this.Para("from")));
+                DateTime d_to = Convert.ToDateTime(WebCode.function.GetDate(this.Para("to")));
+                s_where = " k_time<'" + d_to.AddDays(1).ToString("yyyy-MM-dd") + "' and k_time>'" + d_from.ToString("yyyy-MM-dd")+ "' ";
                 break;
             case 10:
-                _w = " 1=1 ";
+                s_where = " 1=1 ";
                 break;
         }
-        return _w;
+        return s_where;
     }
 }

@@ -19,28 +19,28 @@ public partial class admin_spider_webitem : WebCode.adminBase
             }
             else
             {
-                Dictionary<string, string> _fv = new Dictionary<string, string>();
-                _fv = ds.FormToData();
+                Dictionary<string, string> data = new Dictionary<string, string>();
+                data = ds.FormToData();
                 switch (Para("C_Type"))
                 { 
                     case "0":
                     case "1":
-                        string _modify = "0";
-                        if (_fv["wforbiddenurl"] != _fv["w_forbiddenurl"] || _fv["wurlreg"] != _fv["w_urlreg"])
+                        string s_modify = "0";
+                        if (data["wforbiddenurl"] != data["w_forbiddenurl"] || data["wurlreg"] != data["w_urlreg"])
                         {
-                            _modify = "1";
+                            s_modify = "1";
                         }
-                        _fv["c_xml"] = "<W_Modify>" + _modify + "</W_Modify><W_Url>" + Para("W_Url") + "</W_Url><W_UrlReg>" + Para("W_UrlReg") + "</W_UrlReg><W_ForbiddenUrl>" + Para("W_ForbiddenUrl") + "</W_ForbiddenUrl>";
+                        data["c_xml"] = "<W_Modify>" + s_modify + "</W_Modify><W_Url>" + Para("W_Url") + "</W_Url><W_UrlReg>" + Para("W_UrlReg") + "</W_UrlReg><W_ForbiddenUrl>" + Para("W_ForbiddenUrl") + "</W_ForbiddenUrl>";
                         break;
                     case "2":
                     case "3":
-                        _fv["c_xml"] = "<W_Keys>" + Para("W_Keys") + "</W_Keys>";
+                        data["c_xml"] = "<W_Keys>" + Para("W_Keys") + "</W_Keys>";
                         break;
                 }
-                _fv["c_name"] = _fv["c_name"].Replace("\"", "");
-                _fv["c_time"] = this.Now();
+                data["c_name"] = data["c_name"].Replace("\"", "");
+                data["c_time"] = this.Now();
 
-                if (ds.SaveData(_fv))
+                if (ds.SaveData(data))
                 {
                     AddMustDo(1);
                     ScriptReturnPage();
