@@ -83,7 +83,7 @@ public partial class admin_getcontent_search : adminBase
             }
             html.Append( s_result);
             html.Append("<br />");
-            html.Append("<div id=\"divpage\">" + function.GetNumberPage("search.aspx?nid=" + Server.UrlEncode(s_id) + "&wd=" + Server.UrlEncode(s_key) + "&tp=" + i_type + "&pn=@pagenumber@", i_page, function.Ceil(((double)(sm.ResultCount + sm.CustomCount) / (double)i_size))) + "</div>");
+            html.Append("<div id=\"divpage\">" + function.GetNumberPage("search.aspx?nid=" + Server.UrlEncode(s_id) + "&wd=" + Server.UrlEncode(s_key) + "&tp=" + i_type + "&pn=@pagenumber@", i_page, function.Ceil((double)(sm.ResultCount + sm.CustomCount) / i_size)) + "</div>");
         }
         return html.ToString();
     }

@@ -21,7 +21,7 @@ public partial class admin_class_getinput : adminBase
         foreach (Match match in reg.Matches(html))
         {
             string value = match.Groups["name"].ToString();
-            html = html.Replace(match.Value.ToString(), Server.HtmlEncode(Para(value)));
+            html = html.Replace(match.Value, Server.HtmlEncode(Para(value)));
         }
         html = ts.TranslateAll(html);
         Regex sreg = new Regex("<%=GetTip\\(\"(?<code>\\d*\\-\\d*)\"\\)%>");

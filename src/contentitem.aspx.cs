@@ -18,7 +18,7 @@ public partial class admin_class_contentitem : adminBase
     {
         string TextContent = s_in;
 
-        foreach (string para in ts.TranslateAll("@@Const.ContentReplace()@@ ").ToString().Split("|".ToCharArray()))
+        foreach (string para in ts.TranslateAll("@@Const.ContentReplace()@@ ").Split("|".ToCharArray()))
         {
             string repara = para.Trim();
             string[] replace = repara.Split(",".ToCharArray());
@@ -39,8 +39,7 @@ public partial class admin_class_contentitem : adminBase
             string s_id = Para("OperateTable_ID");
             string Repeatswitch = Para("Repeat");
             #region 预处理
-            Dictionary<string, string> tab = new Dictionary<string, string>();
-            tab = ds.FormToData();
+            Dictionary<string, string> tab = ds.FormToData();
             tab["c_content"] = GetContent(tab["c_content"]);//替换文本
             string repmd5 = uc.GetRepeatMd5(s_id, tab["c_content"]);   //生成md5比较码
             // 检查是否需要入库

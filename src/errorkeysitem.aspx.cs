@@ -13,7 +13,6 @@ using System.Web.Configuration;
 using System.Security.Cryptography;
 using System.Web.Profile;
 using SearchEngine;
-using System.Web.Security;
 using Lucene.Net;
 using System.Web.Caching;
 using Microsoft.CSharp;

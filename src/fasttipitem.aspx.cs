@@ -16,7 +16,6 @@ using System.Text.RegularExpressions;
 using System.Web.Profile;
 using SearchEngine;
 using System.Collections.Generic;
-using System.Web.Security;
 using Lucene.Net;
 using System.Web.Caching;
 using Microsoft.CSharp;
@@ -70,10 +69,9 @@ public partial class admin_search_fasttipitem : adminBase, System.Web.SessionSta
 		{			
 			SearchManager manager = new SearchManager();
 			int count = manager.GetSearchCount(s_key, "5");
-			Dictionary<string, string> data = new Dictionary<string, string>();
 			// Start from the posted form values, then replace the key, count and spelling with
 			// this line's values.
-			data = ds.FormToData();
+			Dictionary<string, string> data = ds.FormToData();
 			data["f_key"] = s_key;
 			data["f_count"] = count.ToString();
 			data["f_spell"] = SysFastResult.GetInstance().GetSpell(s_key);

@@ -118,8 +118,7 @@ public partial class common_operate : contentPT {
 				case 23:
 					string s_name2 = Para("name");
 					string s_size = Para("size");
-					string[] s_arr_loc2 = {"0","0","0","0"};
-					ShowZoomPicture(s_name2, WebCode.function.GetNumber(s_size), WebCode.function.GetNumber(s_arr_loc2[0]), WebCode.function.GetNumber(s_arr_loc2[1]), WebCode.function.GetNumber(s_arr_loc2[2]), WebCode.function.GetNumber(s_arr_loc2[3]));
+					ShowZoomPicture(s_name2, WebCode.function.GetNumber(s_size), 0, 0, 0, 0);
 					break;
 				//Robots文件
 				case 24:
@@ -290,7 +289,7 @@ public partial class common_operate : contentPT {
 	}
 
 	public string GetPreviousNext() {
-		if (Para("ref").IndexOf("search") > 00) {
+		if (Para("ref").IndexOf("search") > 0) {
 			return SearchPreviousNext();
 		}
 		else {

@@ -127,7 +127,7 @@ public partial class search : searchPT {
 			dt.Add();
 		}
 		if (!WebCode.function.GetBot()) {
-			sb.Append("<div id=\"divpage\">" + WebCode.function.GetNumberPage("/search.aspx?" + GetParameter("pn") + "&pn=@pagenumber@", i_page, WebCode.function.Ceil((double)(sm.ResultCount + sm.CustomCount) / (double)i_size)) + "</div>");
+			sb.Append("<div id=\"divpage\">" + WebCode.function.GetNumberPage("/search.aspx?" + GetParameter("pn") + "&pn=@pagenumber@", i_page, WebCode.function.Ceil((double)(sm.ResultCount + sm.CustomCount) / i_size)) + "</div>");
 		}
 		sr.Result = sb.ToString();
 		return sr;

@@ -11,7 +11,6 @@ using System.Web.SessionState;
 using System.Web.Configuration;
 using System.Security.Cryptography;
 using System.Web.Profile;
-using System.Web.Security;
 using System.Web.Caching;
 using Microsoft.CSharp;
 

@@ -13,7 +13,6 @@ using System.Web.Configuration;
 using System.Security.Cryptography;
 using System.Web.Profile;
 using SearchEngine;
-using System.Web.Security;
 using Lucene.Net;
 using System.Web.Caching;
 using Microsoft.CSharp;
@@ -80,7 +79,7 @@ public partial class admin_search_sekeysitem : adminBase, System.Web.SessionStat
 			}else{
 				
 			
-				ds.	SaveData();
+				ds.SaveData();
 
 			}
 			// This runs for both branches; Response.End stops the normal page render after the

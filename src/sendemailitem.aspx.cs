@@ -32,8 +32,7 @@ public partial class admin_email_sendemailitem : WebCode.adminBase
 
             }
 
-            Dictionary<string, string> data = new Dictionary<string, string>();
-            data = ds.FormToData();
+            Dictionary<string, string> data = ds.FormToData();
 
             if (!string.IsNullOrEmpty(fileName))
             {

@@ -14,8 +14,7 @@ public partial class admin_manage_templetitem : WebCode.adminBase
         string id = function.GetPara("id");
         if (Para("formdo") == "item")
         {
-            Dictionary<string, string> tab = new Dictionary<string, string>();
-            tab = ds.FormToData();
+            Dictionary<string, string> tab = ds.FormToData();
             if (!tab.ContainsKey("t_disabled")) tab["t_disabled"] = "0";
             if (ds.SaveData(tab))
             {

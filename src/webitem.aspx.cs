@@ -19,8 +19,7 @@ public partial class admin_spider_webitem : WebCode.adminBase
             }
             else
             {
-                Dictionary<string, string> data = new Dictionary<string, string>();
-                data = ds.FormToData();
+                Dictionary<string, string> data = ds.FormToData();
                 switch (Para("C_Type"))
                 { 
                     case "0":
