@@ -6,7 +6,7 @@ import argparse, os, re, signal, socketserver, sys, threading, time, uuid
 
 
 def box(name):
-    return os.path.join(A.dir, re.sub(r"[^\w@.+-]", "_", name.strip().lower()).lstrip("."))
+    return os.path.join(args.dir, re.sub(r"[^\w@.+-]", "_", name.strip().lower()).lstrip("."))
 
 
 class Server(socketserver.ThreadingTCPServer):
@@ -28,9 +28,9 @@ class Smtp(Base):
         self.send("220 localhost SMTP ready")
         rcpt = []
         for cmd, arg in self.commands():
-            ok = "250 OK"
+            reply = "250 OK"
             if cmd == "EHLO":
-                ok = "250-localhost\r\n250 8BITMIME"
+                reply = "250-localhost\r\n250 8BITMIME"
             elif cmd in ("MAIL", "RSET"):
                 rcpt = []
             elif cmd == "RCPT":
@@ -53,8 +53,8 @@ class Smtp(Base):
             elif cmd == "QUIT":
                 return self.send("221 Bye")
             elif cmd not in ("HELO", "NOOP"):
-                ok = "503 Bad sequence" if cmd == "DATA" else "502 Not implemented"
-            self.send(ok)
+                reply = "503 Bad sequence" if cmd == "DATA" else "502 Not implemented"
+            self.send(reply)
 
 
 class Pop3(Base):
@@ -62,7 +62,7 @@ class Pop3(Base):
         self.send("+OK POP3 ready")
         user, msgs, dele = None, None, set()
         for cmd, arg in self.commands():
-            ok = "+OK"
+            reply = "+OK"
             i = int(arg) - 1 if arg.isdigit() else -1
             if i >= len(msgs or []) or i in dele:
                 i = -1
@@ -71,36 +71,36 @@ class Pop3(Base):
                     os.path.exists(msgs[i]) and os.remove(msgs[i])
                 return self.send("+OK Bye")
             if cmd == "CAPA":
-                ok = "+OK\r\nUSER\r\nUIDL\r\n."
+                reply = "+OK\r\nUSER\r\nUIDL\r\n."
             elif msgs is None:
                 if cmd == "USER":
                     user = arg
-                elif cmd == "PASS" and user == A.user and arg == A.password:
+                elif cmd == "PASS" and user == args.user and arg == args.password:
                     d = box(user)
                     msgs = sorted(os.path.join(d, f) for f in os.listdir(d) if f.endswith(".eml")) if os.path.isdir(d) else []
                 else:
-                    ok = "-ERR authentication failed"
+                    reply = "-ERR authentication failed"
             elif cmd == "STAT":
                 live = [m for n, m in enumerate(msgs) if n not in dele]
-                ok = "+OK %d %d" % (len(live), sum(map(os.path.getsize, live)))
+                reply = "+OK %d %d" % (len(live), sum(map(os.path.getsize, live)))
             elif cmd in ("LIST", "UIDL"):
                 val = lambda n: os.path.getsize(msgs[n]) if cmd == "LIST" else os.path.basename(msgs[n])
                 if not arg:
-                    ok = "\r\n".join(["+OK"] + ["%d %s" % (n + 1, val(n)) for n in range(len(msgs)) if n not in dele] + ["."])
+                    reply = "\r\n".join(["+OK"] + ["%d %s" % (n + 1, val(n)) for n in range(len(msgs)) if n not in dele] + ["."])
                 else:
-                    ok = "-ERR no such message" if i < 0 else "+OK %d %s" % (i + 1, val(i))
+                    reply = "-ERR no such message" if i < 0 else "+OK %d %s" % (i + 1, val(i))
             elif cmd == "RETR" and i >= 0:
                 with open(msgs[i], "rb") as f:
                     lines = f.read().splitlines()
                 self.wfile.write(b"+OK\r\n" + b"".join((b"." if l[:1] == b"." else b"") + l + b"\r\n" for l in lines))
-                ok = "."
+                reply = "."
             elif cmd == "DELE" and i >= 0:
                 dele.add(i)
             elif cmd == "RSET":
                 dele.clear()
             elif cmd != "NOOP":
-                ok = "-ERR"
-            self.send(ok)
+                reply = "-ERR"
+            self.send(reply)
 
 
 if __name__ == "__main__":
@@ -109,8 +109,8 @@ if __name__ == "__main__":
         p.add_argument(o, type=int, required=True)
     for o in ("--dir", "--user", "--password"):
         p.add_argument(o, required=True)
-    A = p.parse_args()
-    servers = [Server(("127.0.0.1", A.smtp), Smtp), Server(("127.0.0.1", A.pop3), Pop3)]
+    args = p.parse_args()
+    servers = [Server(("127.0.0.1", args.smtp), Smtp), Server(("127.0.0.1", args.pop3), Pop3)]
     for s in servers:
         threading.Thread(target=s.serve_forever, daemon=True).start()
     signal.signal(signal.SIGTERM, lambda *a: sys.exit(0))
