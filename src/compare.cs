@@ -33,7 +33,7 @@ public partial class compare : WebCode.contentPT
     /// <summary>
     /// 是否替换内链
     /// </summary>
-    private Dictionary<string, string> dic_item = new Dictionary<string, string>();
+    private Dictionary<string, string> dic_link = new Dictionary<string, string>();
     protected new System.Web.Profile.DefaultProfile Profile
     {
         get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; }
@@ -58,10 +58,10 @@ public partial class compare : WebCode.contentPT
             {
                 string s_name = m.Groups["name"].ToString();
                 lst_compare.Add(s_name);
-                if (!dic_item.ContainsKey(s_name))
+                if (!dic_link.ContainsKey(s_name))
                 {
                     Match m1 = Regex.Match(s_cmp, @"<check" + m.Groups["id"].ToString() + ">(?<link>.*?)</check");
-                    dic_item.Add(s_name, m1.Groups["link"].ToString());
+                    dic_link.Add(s_name, m1.Groups["link"].ToString());
                 }
                 if (!dic_cmptype.ContainsKey(s_name))
                 {
@@ -215,9 +215,9 @@ public partial class compare : WebCode.contentPT
                 {
                     string s_link = "";
                     string s_outvalue = m.Groups["name"].ToString();
-                    if (dic_item.ContainsKey(s_cmpname))
+                    if (dic_link.ContainsKey(s_cmpname))
                     {
-                        s_link = dic_item[s_cmpname];
+                        s_link = dic_link[s_cmpname];
                         if (s_link == "1")
                         {
                             s_outvalue = SysInnerLink.GetInstance().ReplaceInnerUrl(s_outvalue, true);

@@ -154,7 +154,7 @@ public partial class admin_class_contentitem : adminBase
                 #region 执行内容页
                 //指定链接
                 AddLink(table["C_Link"], table["C_Url"], table["C_Title"]);
-                string requpdate = "";
+                string firstpath = "";
                 for (int m = 0; m < pagelst.Length; m++)
                 {
 
@@ -174,12 +174,12 @@ public partial class admin_class_contentitem : adminBase
                     }
                     if (m == 0)
                     {
-                        requpdate = writepath;
+                        firstpath = writepath;
                     }
                     cache.GetPageLocal(writepath, "http://" + Request.Url.Host + ":" + HttpContext.Current.Request.Url.Port + "/content.aspx?id=" + s_id + "&page=" + (m + 1) + "&timer=" + Now());
                 }
                 //关键词密度
-                table["C_Density"] = cache.GetKeyDensity(requpdate, table["C_Tags"].Replace("\"", ""));
+                table["C_Density"] = cache.GetKeyDensity(firstpath, table["C_Tags"].Replace("\"", ""));
                 #endregion
                 #region 更新存档
                 //如果关联生成，对应被关联产品进行交叉定向
